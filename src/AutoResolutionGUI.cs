@@ -1,0 +1,52 @@
+using UnityEngine;
+
+public class AutoResolutionGUI : MonoBehaviour {
+
+	/// <summary>
+	/// Original position and scale are captured once; each update rebuilds the position from them
+	/// relative to Root.
+	/// </summary>
+	void Awake()
+	{
+		orginal_position = this.transform.position;
+		orginal_scale = this.transform.localScale;
+		
+		
+		if(Screen.width == 320) /// iphone4
+		{
+			StrechX = 0.9f;
+		}		
+		
+		UpdatePos();
+	}
+	
+	void Update () {
+		UpdatePos();
+		
+	}
+	public  Transform Root;
+	private Vector3 orginal_position;
+	private Vector3 orginal_scale;
+	
+	public float StrechX = 1f;
+	public float StrechY = 1f;
+	
+	
+	
+	
+		
+	private  void  UpdatePos ( ){	
+		Vector3 tmp = (orginal_position - Root.position);
+		tmp.x +=  StrechX;
+		
+		this.transform.position = tmp+Root.position;
+		
+		// Ratio of screen width to 1024, e.g. 768 px wide gives 0.75.
+		StrechX = (float)Screen.width / 1024f;
+		Vector3 tmp2 = 
+			new Vector3(orginal_scale.x * StrechX , orginal_scale.y * StrechX, orginal_scale.z * StrechX);
+		
+
+	}
+
+}

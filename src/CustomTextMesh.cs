@@ -1,0 +1,8 @@
+using UnityEngine;
+
+[ExecuteInEditMode]
+[RequireComponent(typeof(MeshFilter))]
+[RequireComponent(typeof(MeshRenderer))]
+public class CustomTextMesh : MonoBehaviour
+{
+}

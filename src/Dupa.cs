@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class Dupa {
+
+	public Dupa () {
+	
+	}
+
+}

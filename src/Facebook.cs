@@ -1,0 +1,122 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public class Facebook : MonoBehaviour
+{
+	
+	public static Facebook instance;
+	
+	public static bool logging = false;
+	public string appId = "YOUR_FACEBOOK_APP_ID";
+#region MonoBehaviour inherited methods
+	
+	void Awake()
+   	{
+   		instance = this;
+     	// init runs in Awake so the session status is stored before any Start reads it.
+     	init();	
+   	}
+#endregion
+	
+	#region public methods
+	public void init()
+	{
+		FacebookAndroid.init(appId);
+		if(isSessionValid())
+		{
+			// Status 1 means valid, -1 means no session and 0 means login in progress; GetStatus
+			// defaults to 1.
+			SetStatus(1);
+		}
+		else
+		{
+			SetStatus(-1);
+		}
+			
+	}
+	
+	public void Login() 
+	{
+		// The status is marked as pending before the dialog opens.
+		SetStatus(0);
+		FacebookAndroid.showLoginDialog();
+	}
+	
+	public void Logout() 
+	{
+		FacebookAndroid.logout();
+	}
+	
+	public bool isSessionValid()
+	{
+		return FacebookAndroid.isSessionValid();
+	}
+	
+    public void SetStatus(int status)
+	{
+		PlayerPrefs.SetInt("FBError", status);
+	}
+	
+	public int GetStatus()
+	{
+		int status = PlayerPrefs.GetInt("FBError", 1);
+		
+		return status;
+	}
+	
+	public void PostWall()
+	{
+		// Without a valid session nothing is posted.
+		if(isSessionValid())
+		{
+			string filename = PlayerPrefs.GetString("FBWallPost");
+			
+			Dictionary<string, string> dict = new Dictionary<string, string>();
+			
+			dict["app_id"] = appId;
+			dict["link"]   = "http://www.studio.example/Pottery";
+			// The picture URL is built from the file name stored under "FBWallPost".
+			dict["picture"]= "http://media.studio.example/data2/"+filename+".jpg";
+			dict["name"]   = "Check out my new pottery item! I did it by myself in Let's Create: Pottery";
+			dict["caption"]   = "Let's Create Pottery";
+			
+			FacebookAndroid.showDialog("feed", dict);
+		}
+	
+	}
+	
+	public void CloseLoggingDialog() {
+	}
+	
+		
+	#endregion
+	
+	public int IsLoggedIn()
+	{
+		return 0;
+	}
+	public int IsDialogVisible()
+	{
+		return 0;
+	}
+	
+	
+		
+	void OnGUI() {
+		// IsDialogVisible always returns 0 as shown, so this button is never drawn.
+		if(instance.IsDialogVisible() == 1) {
+     		if(instance.IsLoggedIn() == 0) {
+				//check if user pressed outside the login window and therefore killed it 
+				if (GUI.Button (new Rect (-100f, -100f, 3000f, 3000f), " ")) 
+				{
+					IDFacebook.logging = false;
+					Invoke("SwitchToCollection",1f);
+				}
+			}
+			
+		}
+			
+	}
+
+	
+};

@@ -1,0 +1,79 @@
+using UnityEngine;
+
+/// <summary>
+/// Snaps the renderer's bounds to a screen edge seen by GUICamera, once in Awake, then adds Offset.
+/// </summary>
+public class IconGlue : MonoBehaviour {
+
+    public Camera GUICamera;
+    public eLepyVertical Vertical;
+    public eLepyHorizontal Horizontal;
+
+    public Transform Parent;
+    public bool OutsideGlue;
+
+    public Vector3 Offset = Vector3.zero;
+
+    void Awake()
+    {
+        UpdateLepy();
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+    }
+    void UpdateLepy()
+    {
+        float x_min = 0;
+        float y_min = 0;
+        float x_max = Screen.width;
+        float y_max = Screen.height;
+        if (Vertical == eLepyVertical.Gora)
+        {
+            Vector3 V1end = GUICamera.WorldToScreenPoint(renderer.bounds.max);
+            // The edge is fixed in screen space and turned back to world space at the same depth;
+            // the x passed here does not matter, since only y is used.
+            Vector3 topRight = GUICamera.ScreenToWorldPoint(new Vector3(V1end.y, y_max, V1end.z));
+
+            Vector3 pos = transform.position;
+            // The shift is by the gap between the bounds edge and the screen edge, so the bounds
+            // edge ends up on the screen border.
+            pos.y += topRight.y - renderer.bounds.max.y;
+            // Offset is added once per axis that gets snapped, so it counts twice when both are
+            // set.
+            pos += Offset;
+            transform.position = pos;
+        }
+        if (Vertical == eLepyVertical.Dol)
+        {
+            Vector3 V1end = GUICamera.WorldToScreenPoint(renderer.bounds.min);
+            Vector3 topRight = GUICamera.ScreenToWorldPoint(new Vector3(V1end.y, y_min, V1end.z));
+
+            Vector3 pos = transform.position;
+            pos.y += topRight.y - renderer.bounds.min.y;
+            pos += Offset;
+            transform.position = pos;
+        }
+        if (Horizontal == eLepyHorizontal.Prawo)
+        {
+            Vector3 V1end = GUICamera.WorldToScreenPoint(renderer.bounds.max);
+            Vector3 topRight = GUICamera.ScreenToWorldPoint(new Vector3(x_max, V1end.y, V1end.z));
+
+            Vector3 pos = transform.position;
+            pos.x += topRight.x - renderer.bounds.max.x;
+            pos += Offset;
+            transform.position = pos;
+        }
+        if (Horizontal == eLepyHorizontal.Lewo)
+        {
+            Vector3 V1end = GUICamera.WorldToScreenPoint(renderer.bounds.min);
+            Vector3 topRight = GUICamera.ScreenToWorldPoint(new Vector3(x_min, V1end.y, V1end.z));
+
+            Vector3 pos = transform.position;
+            pos.x += topRight.x - renderer.bounds.min.x;
+            pos += Offset;
+            transform.position = pos;
+        }
+    }
+}

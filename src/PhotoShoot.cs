@@ -1,0 +1,37 @@
+using UnityEngine;
+
+public class PhotoShoot : MonoBehaviour {
+
+	/// <summary>
+	/// Both paths record the screen orientation only when the device reports a known one, then open
+	/// the gallery scene.
+	/// </summary>
+	void onWlotEnd()
+	{
+		if(PlayerPrefs.GetInt("Gallery Mode",0)==1)
+		{
+			if(Input.deviceOrientation != DeviceOrientation.Unknown)
+			{
+				PlayerPrefs.SetInt("LastGoodOrientation", (int)Screen.orientation );
+			}
+			Application.LoadLevel("GalleryTest");
+		}
+		else
+		{
+			SaveGame.instance.SaveDzbanek();                                                                                                                                      
+			// Saving assigns the next ID, so this pot's ID is one below the counter.
+			int a =  SaveGame.getSaveID()-1;
+			PlayerPrefs.SetString("Gallery Dzban",PlayerPrefs.GetString("Dzban"+a));
+			PlayerPrefs.SetInt("Gallery Dzban ID",a);
+			PlayerPrefs.SetInt("Gallery Mode",0);
+			if(Input.deviceOrientation != DeviceOrientation.Unknown)
+			{
+				PlayerPrefs.SetInt("LastGoodOrientation", (int)Screen.orientation );
+			}
+			Application.LoadLevel("GalleryTest");
+		}
+	
+	}
+
+
+}
