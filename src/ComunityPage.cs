@@ -147,6 +147,8 @@ public class ComunityPage : MonoBehaviour {
 		WWW w = new WWW(url, form);
 		
 		yield return w;
+		Action done = string.IsNullOrEmpty(w.error) ? GameMenu.onComunitySendSuccess : GameMenu.onComunitySendError;
+		if (done != null) done();
 		
 		SaveGame.PublishedDzbaneksNo += 1;
 		if(!SaveGame.instance.Demo) GameCenterObject.instance.SubmitHighscore("id.lcp.SharedTotal",SaveGame.PublishedDzbaneksNo);
@@ -155,7 +157,7 @@ public class ComunityPage : MonoBehaviour {
 	
 	public string sha1(string unhashed) {
 		byte[] bytes = Encoding.ASCII.GetBytes(unhashed);
-		SHA1 sha = new SHA1CryptoServiceProvider();
+		System.Security.Cryptography.SHA1 sha = new SHA1CryptoServiceProvider();
 		byte[] result = sha.ComputeHash(bytes);
 
    

@@ -16,7 +16,42 @@ public class Facebook : MonoBehaviour
      	// init runs in Awake so the session status is stored before any Start reads it.
      	init();	
    	}
+
+	void OnEnable()
+	{
+		FacebookManager.loginSucceededEvent += loginSucceeded;
+		FacebookManager.loginFailedEvent += loginFailed;
+		FacebookManager.graphRequestCompletedEvent += graphRequestCompleted;
+	}
+
+	void OnDisable()
+	{
+		FacebookManager.loginSucceededEvent -= loginSucceeded;
+		FacebookManager.loginFailedEvent -= loginFailed;
+		FacebookManager.graphRequestCompletedEvent -= graphRequestCompleted;
+	}
 #endregion
+
+	// Login answers: the status goes to 1 or -1, and the user's id and name are asked for the
+	// community upload.
+	void loginSucceeded()
+	{
+		SetStatus(1);
+		FacebookAndroid.graphRequest("me", "GET", new Dictionary<string, object>());
+	}
+
+	void loginFailed(string error)
+	{
+		SetStatus(-1);
+	}
+
+	void graphRequestCompleted(object result)
+	{
+		// Only "me" is asked, so the answer holds its "id" and "name".
+		Dictionary<string, object> me = (Dictionary<string, object>)result;
+		PlayerPrefs.SetString("FBUID", me["id"].ToString());
+		PlayerPrefs.SetString("FBNAME", me["name"].ToString());
+	}
 	
 	#region public methods
 	public void init()
@@ -109,7 +144,7 @@ public class Facebook : MonoBehaviour
 				//check if user pressed outside the login window and therefore killed it 
 				if (GUI.Button (new Rect (-100f, -100f, 3000f, 3000f), " ")) 
 				{
-					IDFacebook.logging = false;
+					logging = false;
 					Invoke("SwitchToCollection",1f);
 				}
 			}

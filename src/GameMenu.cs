@@ -10,6 +10,7 @@ public class GameMenu : MonoBehaviour {
 	public eMenuPages selectedPage;
 	
 	public static GameMenu instance = null;
+	public static Action onComunitySendSuccess, onComunitySendError;
 	
 	public Material DynamicFadeMaterial1;
 	public Material[] FadeMaterials;
@@ -834,7 +835,7 @@ public class GameMenu : MonoBehaviour {
 	/// <summary>
 	/// Any button on this page closes it and returns to the main menu.
 	/// </summary>
-	void HandlePremiumContentPage(Buttons button_id) {
+	public void HandlePremiumContentPage(Buttons button_id) {
 		if(premium_page) {
 			premium_page.SetActive(false);
 		}

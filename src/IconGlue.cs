@@ -23,6 +23,32 @@ public class IconGlue : MonoBehaviour {
     void Update()
     {
     }
+    /// <summary>
+    /// Glues again with the master's camera.
+    /// </summary>
+    public void UpdateLepy(Camera camera)
+    {
+        GUICamera = camera;
+        ManualInit();
+    }
+
+    /// <summary>
+    /// Glues again. The snap alone sets a glued axis whatever the position, so Offset is left out of
+    /// it and added once on the glued axes only, as the first glue did; repeated calls do not drift.
+    /// </summary>
+    public void ManualInit()
+    {
+        Vector3 offset = Offset;
+        int glued = (Vertical != eLepyVertical.NieLep ? 1 : 0) + (Horizontal != eLepyHorizontal.NieLep ? 1 : 0);
+        Offset = Vector3.zero;
+        UpdateLepy();
+        Offset = offset;
+        Vector3 pos = transform.position;
+        if (Vertical != eLepyVertical.NieLep) pos.y += offset.y * glued;
+        if (Horizontal != eLepyHorizontal.NieLep) pos.x += offset.x * glued;
+        transform.position = pos;
+    }
+
     void UpdateLepy()
     {
         float x_min = 0;

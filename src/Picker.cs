@@ -1132,7 +1132,7 @@ public class Picker : MonoBehaviour {
 		}
 
 		if (mode) {
-			MeshZFreezowany.GetComponent<Renderer>().material.SetTexture("_MainTex", (Texture2D)BakeCamera.instance.getBakedTexture());
+			MeshZFreezowany.GetComponent<Renderer>().material.SetTexture("_MainTex", BakeCamera.instance.getBakedTexture());
 			int bump_id = 0;
 			
 			// The bump index is clamped separately for each array because they can differ in

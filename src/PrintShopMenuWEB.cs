@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Collections;
 using UnityEngine;
-using ArabicSupport;
 
 public class PrintShopMenuWEB : MonoBehaviour 
 {

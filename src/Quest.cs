@@ -1,21 +1,5 @@
 using UnityEngine;
 
-public enum LanguageID 
-{
-	English = 0,
-	French,
-	German,
-	Italian,
-	Spanish,	
-	Japanese,
-	SimplifiedChinese,
-	TraditionalChinese,
-	Korean,
-	Polish,
-	Portuguese,
-	Russian
-}
-
 [System.Serializable]
 public class Quest
 {

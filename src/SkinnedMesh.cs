@@ -336,6 +336,24 @@ public class SkinnedMesh : MonoBehaviour {
 	}
 	
 	
+	/// <summary>
+	/// Bounds of the output mesh as the cylinder it sweeps when turned about its y axis: the widest
+	/// radius of any vertex and the full height, so they hold at any angle of the turn.
+	/// </summary>
+	public void CalcPerfectBounds()
+	{
+		Vector3[] v = output_mesh.mesh.vertices;
+		if(v.Length == 0) return;
+		float r = 0, min_y = Mathf.Infinity, max_y = -Mathf.Infinity;
+		for(int i=0; i!=v.Length; i++)
+		{
+			r = Mathf.Max(r, Mathf.Sqrt(v[i].x*v[i].x + v[i].z*v[i].z));
+			if(v[i].y < min_y) min_y = v[i].y;
+			if(v[i].y > max_y) max_y = v[i].y;
+		}
+		output_mesh.mesh.bounds = new Bounds(new Vector3(0, (min_y+max_y)/2, 0), new Vector3(r*2, max_y-min_y, r*2));
+	}
+	
 	[ContextMenu("Recalc Normals")]        
 	public void InstantBakeNormals()
 	{

@@ -142,4 +142,15 @@ public class TextSettings : MonoBehaviour {
 		changeLanguageEvent();
 	}
 	
+	/// <summary>
+	/// Puts value in place of {0} in the text shown now, so call it after UpdateLanguage.
+	/// </summary>
+	public void FormatText(string value)
+	{
+		textMesh = (TextMesh)gameObject.GetComponent(typeof(TextMesh));
+		
+		if (textMesh)
+			textMesh.text = string.Format(textMesh.text, value);
+	}
+	
 }

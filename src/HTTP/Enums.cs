@@ -4,7 +4,8 @@ public enum SelectorButtonMode{
 	SelectShopItem,
 	CollectionItem,
 	SelectMaterialCategory,
-	SelectGlinka
+	SelectGlinka,
+	SelectPotterCategory
 }
 
 public enum ToolMode{
@@ -96,7 +97,9 @@ public enum eEventType
 {
 	Show,
 	Hide,
-	ShowRuler
+	ShowRuler,
+	Move,
+	UnlockButtons
 };
 
 public enum eButtonID
@@ -106,7 +109,16 @@ public enum eButtonID
 	Print,
 	Smaller,
 	Bigger,
-	ForcePrint
+	ForcePrint,
+	ExitHelp,
+	ExitWelcomePRINT,
+	ShowHelpPRINT,
+	PrintPRINT,
+	SculpteoPrintPRINT,
+	IMaterializePrintPRINT,
+	Size0PRINT,
+	Size1PRINT,
+	Size2PRINT
 };
 
 public enum eMenuPages
@@ -152,7 +164,6 @@ public enum eLepyVertical
 	internal enum StoreState { inactive, enter, active, exit };
 	public enum TwistState{ waitingForTwist, waitingForStop }
 	public enum StoreItemState { active, dying, fadeout }
-	public enum FlagState { idle, disappearing, appearing }
 	// these are part of Ionic.Zip so lets copy them here
 	namespace Ionic.Zip{public delegate System.IO.Stream OpenDelegate(string entryName);
 	public delegate void CloseDelegate(string entryName, System.IO.Stream stream);
