@@ -81,9 +81,8 @@ namespace UnityEngine {
 
 	public class RenderTexture : Texture {
 		internal Color[] pixels; // null while nothing was drawn into it (Render draws nothing): all clear
-		public int depth;
 		public static RenderTexture active;
-		public RenderTexture(int width, int height, int depth) { name = ""; w = width; h = height; this.depth = depth; }
+		public RenderTexture(int width, int height, int depth) { name = ""; w = width; h = height; }
 		public static RenderTexture GetTemporary(int width, int height, int depthBuffer) { return new RenderTexture(width, height, depthBuffer); }
 		public static void ReleaseTemporary(RenderTexture temp) {}
 	}
