@@ -19,6 +19,12 @@ public static class GameHost {
 		Register("Loader", LoaderScene.Build);
 		Register("Pottery", MainScene.Build);
 		Register("main MULTIRES", MainScene.Build);
+		Register("GalleryTest", GalleryScene.Build);
+		Register("AppleDemo", OtherScenes.AppleDemo);
+		Register("PrintShop", OtherScenes.PrintShop);
+		Register("Viewer", OtherScenes.Viewer);
+		Register("QuestGenerator", OtherScenes.QuestGenerator);
+		Register("Refundator", OtherScenes.Refundator);
 	}
 
 	static void Register(string name, Action build) {

@@ -93,7 +93,17 @@ static partial class MainScene {
 		Menu.AktywneMenu = Menu.MainMenuPage;
 		BuildMainMenu(Menu.MainMenuPage.gameObject);
 		BuildTextManager(gui, holder);
+		// Each area's objects, in this order (a later one may use what an earlier one made).
+		BuildModeling(gui);
+		BuildCoins(gui);
+		BuildKiln(gui);
+		BuildOnline(gui);
 	}
+
+	static partial void BuildModeling(GameObject gui);
+	static partial void BuildCoins(GameObject gui);
+	static partial void BuildKiln(GameObject gui);
+	static partial void BuildOnline(GameObject gui);
 
 	static ThemeControl.Theme Theme(string background, string wheel, float fade) {
 		return new ThemeControl.Theme { BackgroundTextureName = background, WheelTextureName = wheel,
