@@ -20,7 +20,7 @@ static partial class MainScene {
 		CameraMoveControl camMove = Kit.Add<CameraMoveControl>(pivot);
 		camMove.AnimacjaWlotu = Kit.Clip(1f, (1f, "WlotEnd"));
 		camMove.AnimacjaWylotu = Kit.Clip(1f, (1f, "WylotEnd"));
-		GameObject mainCamGo = Kit.Obj("Main Camera", pivot, 0, 0.8f, -7);
+		GameObject mainCamGo = Kit.Obj("Main Camera", pivot, 0, 2.5f, -20);
 		mainCamGo.tag = "MainCamera";
 		Camera mainCam = Kit.Cam(mainCamGo, 0, ~((1 << GuiLayer) | (1 << SelectorLayer)));
 		mainCam.fov = 23;
@@ -81,7 +81,7 @@ static partial class MainScene {
 		Menu.CollectionPage = Page(gui, "CollectionPage", MenuState.Collection, true);
 		Menu.ShopPage = Page(gui, "ShopPage", MenuState.Shop, false);
 		Menu.YesNo = Page(gui, "YesNo", MenuState.ResetYESNO, true);
-		Menu.ItemsSelector = Page(gui, "ItemsSelector", MenuState.ItemsSelector, false);
+		Menu.ItemsSelector = Page(gui, "GUI-BrushSelector-iPhone", MenuState.ItemsSelector, false);
 		Menu.AboutPage = Page(gui, "AboutPage", MenuState.About, false);
 		Menu.BurnPage = Page(gui, "BurnPage", MenuState.Burn, true);
 		Menu.SellPage = Page(gui, "SellPage", MenuState.Auction, true);

@@ -6,7 +6,7 @@ namespace UnityEngine
 	public static class GUI
 	{
 		public static GUISkin skin { get; set; }
-		public static bool Button(Rect position, string text) => text == EngineHost.GuiClick;
+		public static bool Button(Rect position, string text) => text != null && text.Trim() == EngineHost.GuiClick;
 		public static void Label(Rect position, string text) {}
 		public static void Box(Rect position, string text) {}
 		public static string TextField(Rect position, string text, int maxLength) => Typed(text, maxLength);
@@ -22,7 +22,7 @@ namespace UnityEngine
 
 	public static class GUILayout
 	{
-		public static bool Button(string text) => text == EngineHost.GuiClick;
+		public static bool Button(string text) => text != null && text.Trim() == EngineHost.GuiClick;
 		public static void Label(string text) {}
 		public static void Box(Texture image) {}
 		public static string TextArea(string text) => GUI.Typed(text);
