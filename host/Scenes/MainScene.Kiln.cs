@@ -60,15 +60,18 @@ static partial class MainScene {
 		return Lathe(Punkty, 3, 16);
 	}
 
-	// Each ornament is a pot mesh of its own (placeholder: fewer sides) on the same 8 control points.
+	// Clays, paints and ornaments have selectors of their own, so the "All" patterns view leaves them out. Each
+	// ornament is a pot mesh of its own (placeholder: fewer sides) on the same 8 control points.
 	static void Ornaments(Inventory inv) {
-		foreach (WzorekCategory c in inv.Kategorie)
+		foreach (WzorekCategory c in inv.Kategorie) {
+			c.Specjalna = c.Kategoria == ShopCategory.Glinki || c.Kategoria == ShopCategory.Farby || c.Kategoria == ShopCategory.Ornaments;
 			if (c.Kategoria == ShopCategory.Ornaments)
 				for (int i = 0; i < c.Lista.Length; i++) {
 					Materialy_Ornament o = Kit.Add<Materialy_Ornament>(c.Lista[i].gameObject);
 					o.Mesh = Lathe(Punkty, 3, 6 + 2 * i);
 					o.Szew = Szew(o.Mesh.vertexCount / (7 + 2 * i), 6 + 2 * i);
 				}
+		}
 	}
 
 	static TextMesh Text(GameObject parent, string name, string text, float x) {

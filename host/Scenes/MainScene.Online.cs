@@ -10,15 +10,10 @@ static partial class MainScene {
 
 		// The collection's e-mail button and its share panel (Comunity, FacebookFeed), with the send result.
 		GameObject coll = Menu.CollectionPage.gameObject;
-		CollectionPage cp = coll.GetComponent<CollectionPage>();
-		GameObject mail = Btn(coll, Buttons.Email, 420, -80, 160, 70);
-		GameObject share = Kit.Obj("SharePanel", coll, 420, 140);
+		Collection.MailButton = Btn(coll, Buttons.Email, 420, -80, 160, 70);
+		GameObject share = Collection.ShareButton = Kit.Obj("SharePanel", coll, 420, 140);
 		Btn(share, Buttons.Comunity, 0, 0, 160, 70);
 		Btn(share, Buttons.FacebookFeed, 0, -80, 160, 70);
-		if (cp != null) {
-			cp.MailButton = mail;
-			cp.ShareButton = share;
-		}
 		GameObject result = Kit.Obj("ComunitySendResult", coll, 0, 300);
 		ComunitySendSuccessPage sent = Kit.Add<ComunitySendSuccessPage>(result);
 		sent.OkText = OnlineText(result, "OkText", "ID_SEND_OK", 0, 0).gameObject;
