@@ -88,7 +88,7 @@ static class GalleryScene {
 		hand.finger1 = Kit.Blank();
 		hand.finger2 = Kit.Blank();
 		Kit.Anim(handGo, ("HandMotion0", Kit.Clip(1, (1, "HandMotion0End"))), ("HandMotion1", Kit.Clip(1, (1, "HandMotion1End"))),
-			("HandMotion2", Kit.Clip(1, (1, "HandMotion2End"))), ("HandMotion3", Kit.Clip(0.5f, (0.5f, "HandMotion3End"))));
+			("HandMotion2", Kit.Clip(1, (1, "HandMotion2End"))), ("HandMotion3", Kit.Clip(1, (1, "HandMotion3End"))));
 	}
 
 	public static void BuildSounds() {
