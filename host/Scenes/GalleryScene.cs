@@ -6,7 +6,6 @@ static class GalleryScene {
 
 	public static void Build() {
 		Kit.Add<SaveGame>(Kit.Obj("SaveGame"));
-		Kit.Add<Platform>(Kit.Obj("Platform"));
 		MainScene.BuildStore();
 		Kit.Add<iADs>(Kit.Obj("iADs"));
 		Kit.Add<GameCenterObject>(Kit.Obj("GameCenterObject"));
@@ -15,10 +14,10 @@ static class GalleryScene {
 		// The room: four walls and the floor that Theme2 dresses, the pot in the middle, the orbiting camera.
 		GameObject room = Kit.Obj("Room");
 		Theme2 theme = Kit.Add<Theme2>(room);
-		theme.wall1 = Wall(room, "Wall1", 0, 3, 8);
-		theme.wall2 = Wall(room, "Wall2", 8, 3, 0);
-		theme.wall3 = Wall(room, "Wall3", 0, 3, -8);
-		theme.wall4 = Wall(room, "Wall4", -8, 3, 0);
+		theme.wall1 = Wall(room, "Wall1", 0, 3, 20);
+		theme.wall2 = Wall(room, "Wall2", 20, 3, 0);
+		theme.wall3 = Wall(room, "Wall3", 0, 3, -20);
+		theme.wall4 = Wall(room, "Wall4", -20, 3, 0);
 		theme.ground = Wall(room, "Ground", 0, -0.1f, 0);
 		theme.bkg_preview_name = "bkg_preview";
 		theme.bkg_preview_blue_name = "bkg_preview_blue";
@@ -38,14 +37,11 @@ static class GalleryScene {
 		shot.enabled = false;
 
 		LoaderGalerii loader = Kit.Add<LoaderGalerii>(Kit.Obj("Gallery Dzban"));
-		Pot(loader.gameObject, BakeLayer, out loader.MeshFilterDzbanka, out loader.MeshZFreezowany, out loader.PunktyKontrolne, out loader.Stripes, out loader.TeksturaKolorow);
-		loader.Freezed = loader.MeshFilterDzbanka.GetComponent<SkinnedMesh>();
-		loader.GlinaMaterial = Kit.Mat(Kit.Obj("Glina", loader.gameObject, 0, 0, 0));
+		Pot(loader);
 		GameObject shadow = Kit.Obj("Shadow", loader.gameObject, 0, 0.01f, 0);
 		Kit.Mat(shadow);
 		loader.Shadow = shadow.transform;
 		loader.shadow = Kit.Add<ShadowControl>(shadow);
-		loader.shadow.ShadowNachylenie = 1;
 
 		// The GUI: the control page (photo, exit, album, background) and the photo frame page.
 		GameObject holder = Kit.Obj("GUI Camera Holder", null, 0, 10000, -500);
@@ -111,43 +107,38 @@ static class GalleryScene {
 		return p;
 	}
 
-	// The pot as the scripts see it: the main scene's lathed cylinder skinned to 8 control points, the frozen
-	// copy SkinnedMesh writes, the 32 pattern stripes and the 8x64 colour texture that the bake camera draws.
-	public static void Pot(GameObject root, int bakeLayer, out SkinnedMeshRenderer skin, out MeshRenderer frozen, out Transform[] points, out Renderer[] stripes, out Texture2D colours) {
-		points = new Transform[8];
-		for (int i = 0; i < 8; i++) points[i] = Kit.Obj("Punkt" + i, root, 0, i * MainScene.PunktyOdstep, 0).transform;
-		Mesh mesh = MainScene.PotMesh();
+	// The pot as the scripts see it: the main scene's lathed cylinder skinned to 8 control points, the frozen copy
+	// SkinnedMesh writes, and the bake camera that draws the 8x64 colour texture and the 32 pattern stripes.
+	static void Pot(LoaderGalerii l) {
+		GameObject root = l.gameObject;
+		l.PunktyKontrolne = new Transform[8];
+		for (int i = 0; i < 8; i++) l.PunktyKontrolne[i] = Kit.Obj("Punkt" + i, root, 0, i * MainScene.PunktyOdstep, 0).transform;
 		GameObject skinGo = Kit.Obj("Dzbanek", root);
-		skin = Kit.Add<SkinnedMeshRenderer>(skinGo);
-		skin.sharedMesh = mesh;
-		skin.bones = points;
+		SkinnedMeshRenderer skin = l.MeshFilterDzbanka = Kit.Add<SkinnedMeshRenderer>(skinGo);
+		skin.sharedMesh = MainScene.PotMesh();
+		skin.bones = l.PunktyKontrolne;
 		skin.material = new Material(Shader.Find("Diffuse"));
 		GameObject frozenGo = Kit.Obj("Dzbanek Freezed", root);
-		Kit.Add<MeshFilter>(frozenGo).sharedMesh = mesh;
-		frozen = Kit.Add<MeshRenderer>(frozenGo);
-		frozen.sharedMaterials = new Material[] { new Material(Shader.Find("Bumped Specular")), new Material(Shader.Find("Marker")) };
-		Kit.Add<SkinnedMesh>(skinGo).Output = frozen;
+		Kit.Add<MeshFilter>(frozenGo).sharedMesh = skin.sharedMesh;
+		l.MeshZFreezowany = Kit.Add<MeshRenderer>(frozenGo);
+		l.MeshZFreezowany.sharedMaterials = new Material[] { new Material(Shader.Find("Bumped Specular")), new Material(Shader.Find("Marker")) };
+		l.Freezed = Kit.Add<SkinnedMesh>(skinGo);
+		l.Freezed.Output = l.MeshZFreezowany;
+		l.GlinaMaterial = new Material(Shader.Find("Diffuse"));
 
-		Bake(bakeLayer, out colours, out stripes);
-	}
-
-	// The bake camera that draws the colour texture and the 32 pattern stripes into the pot's texture.
-	public static BakeCamera Bake(int layer, out Texture2D colours, out Renderer[] stripes) {
-		colours = new Texture2D(8, 64, TextureFormat.ARGB32, false);
 		GameObject bake = Kit.Obj("BakeCamera", null, 0, 100, -10);
-		bake.layer = layer;
-		Camera cam = Kit.Cam(bake, -2, 1 << layer, 1);
+		bake.layer = BakeLayer;
+		Camera cam = Kit.Cam(bake, -2, 1 << BakeLayer, 1);
 		cam.enabled = false;
 		cam.targetTexture = new RenderTexture(256, 256, 0);
-		Kit.Mat(Kit.Obj("Kolory", bake, 0, 0, 10)).mainTexture = colours;
-		stripes = new Renderer[32];
+		Kit.Add<BakeCamera>(bake).BakeCam = cam;
+		l.TeksturaKolorow = new Texture2D(8, 64, TextureFormat.ARGB32, false);
+		Kit.Mat(Kit.Obj("Kolory", bake, 0, 0, 10)).mainTexture = l.TeksturaKolorow;
+		l.Stripes = new Renderer[32];
 		for (int i = 0; i < 32; i++) {
 			GameObject s = Kit.Obj("Stripe" + i, bake, 0, i / 16f - 1, 9);
 			Kit.Mat(s);
-			stripes[i] = s.renderer;
+			l.Stripes[i] = s.renderer;
 		}
-		BakeCamera b = Kit.Add<BakeCamera>(bake);
-		b.BakeCam = cam;
-		return b;
 	}
 }

@@ -3,8 +3,6 @@
 using UnityEngine;
 
 static partial class MainScene {
-	public static Burn BurnObj;
-
 	static partial void BuildKiln(GameObject gui) {
 		if (!GameObject.Find("Sounds")) GalleryScene.BuildSounds();
 		Ornaments(GameObject.Find("Inventory").GetComponent<Inventory>());
@@ -18,7 +16,7 @@ static partial class MainScene {
 
 		// The kiln: the progress bar and its texts, the fire effects, and the clip whose events end the firing.
 		GameObject page = Menu.BurnPage.gameObject;
-		Burn burn = Menu.burnController = BurnObj = Kit.Add<Burn>(page);
+		Burn burn = Menu.burnController = Kit.Add<Burn>(page);
 		Kit.Anim(page, ("Progressbar", Kit.Clip(4f, (3f, "Ready"), (3.3f, "DisableFireFX"), (4f, "EndBurning"))));
 		burn.Texts = Kit.Obj("Texts", page, 0, -250, -1);
 		burn.progressText = Text(burn.Texts, "ProgressText", "Firing", 0);
