@@ -30,8 +30,6 @@ static partial class MainScene {
 		burn.BurnFingerFX = Fx("BurnFingerFX");
 
 		// The modelling page's Burn is the slide-out kind that lights the fire under the finger.
-		Transform plain = Menu.ModelingPage.transform.Find("Burn");
-		if (plain) Object.DestroyImmediate(plain.gameObject);
 		Slide(Menu.ModelingPage.gameObject, Buttons.Burn, burn);
 
 		// Painting: the selectors of patterns, colours and ornaments (hidden in the demo), reset, back, and Ready.

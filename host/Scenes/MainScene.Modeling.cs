@@ -138,7 +138,6 @@ static partial class MainScene {
 		Btn(page, Buttons.MainMenu, -400, 320, 160, 80);
 		Btn(page, Buttons.GlinkaSelector, 400, 320, 160, 80);
 		Btn(page, Buttons.Reset, -400, -320, 160, 80);
-		Btn(page, Buttons.Burn, 400, -320, 160, 80);
 		Tutorial t = Kit.Add<Tutorial>(Kit.Obj("Tutorial", page, 0, 250, -1));
 		t.Tutorial1 = Hint(t.gameObject, "Tutorial1");
 		t.Tutorial2 = Hint(t.gameObject, "Tutorial2");

@@ -6,7 +6,8 @@ static partial class MainScene {
 		Menu.MailTopic = "My pot";
 		Menu.MailText_Android = Resources.Load<TextAsset>("Online/MailText");
 		Kit.Add<Facebook>(Kit.Obj("Facebook"));
-		LoadTexts(GameObject.Find("TextManager").GetComponent<TextManager>());
+		TextManager texts = GameObject.Find("TextManager").GetComponent<TextManager>();
+		if (texts.locIDs.Length == 0) LoadTexts(texts); // the one kept from an earlier load has them
 
 		// The collection's e-mail button and its share panel (Comunity, FacebookFeed), with the send result.
 		GameObject coll = Menu.CollectionPage.gameObject;
