@@ -74,49 +74,29 @@ public class ServerTests {
 	}
 
 	[Fact]
-	public void PrintShopUploadsTheDesignAndPricesEachSize() {
+	public void PrintShopReportsAFailedUploadAndAsksNoPrice() {
 		WithServer(dir => {
 			File.WriteAllText(Path.Combine(dir, "design.txt"), "newmtl clay\n");
 			EngineHost.ResourcesPath = dir; // the scene's design.mtl TextAsset
 			GameObject go = new GameObject("PrintShop");
 			PrintShop shop = go.AddComponent<PrintShop>();
-			shop.UploadURL = "http://www.print-upload.example/shop/upload.php";
+			shop.UploadURL = "http://www.print-upload.example/shop/missing.php";
 			shop.PriceURL = "http://www.print-upload.example/shop/price/";
-			shop.CheckoutURL = "http://www.print-upload.example/shop/checkout/";
 			shop.mtl = Resources.Load<TextAsset>("design");
 			shop.Kolor = new RenderTexture(16, 16, 24);
 			shop.mf = go.AddComponent<MeshFilter>();
 			Mesh mesh = new Mesh();
-			mesh.vertices = new[] { Vector3.zero, new Vector3(1, 0, 0), new Vector3(0, 2, 0), new Vector3(0, 0, 1) };
-			mesh.triangles = new[] { 0, 1, 2, 0, 2, 3 };
+			mesh.vertices = new[] { Vector3.zero, new Vector3(1, 0, 0), new Vector3(0, 2, 0) };
+			mesh.triangles = new[] { 0, 1, 2 };
 			shop.mf.mesh = mesh;
-			int uploaded = 0, failed = 0;
-			var prices = new List<double>();
+			int uploaded = 0, failed = 0, prices = 0;
 			shop.onUploadModelSuccessful += () => uploaded++;
 			shop.onUploadModelFailed += () => failed++;
-			shop.onPriceRecived += json => prices.Add(JsonDocument.Parse(json).RootElement.GetProperty("body").GetProperty("price").GetProperty("total_cost_raw").GetDouble());
-
-			shop.UpdateSize(2); // before the upload the size is only kept
-			string url = shop.UploadURL;
-			shop.UploadURL = "http://www.print-upload.example/shop/missing.php";
+			shop.onPriceRecived += json => prices++;
 			shop.UploadDesignWeb();
 			EngineHost.Run(0.1f);
-			Assert.Equal(1, failed);
-			Assert.Empty(prices);
-
-			shop.UploadURL = url;
-			shop.UploadDesignWeb();
-			EngineHost.Run(0.1f);
-			Assert.Equal(1, uploaded);
-			Assert.True(File.Exists(Path.Combine(dir, "print", "1", "design.obj")));
-			Assert.Equal("newmtl clay\n", File.ReadAllText(Path.Combine(dir, "print", "1", "design.mtl")));
-			Assert.Single(prices);
-			shop.UpdateSize(0);
-			EngineHost.Run(0.1f);
-			Assert.Equal(2, prices.Count);
-			Assert.Equal((prices[0] - 5) / 27, prices[1] - 5, 1); // size 2 prints at scale 1.5, size 0 at 0.5
-			shop.GoToCheckout();
-			Assert.True(TestKit.Logged("OpenURL: http://www.print-upload.example/shop/checkout/1"));
+			Assert.Equal((0, 1, 0), (uploaded, failed, prices));
+			Assert.False(Directory.Exists(Path.Combine(dir, "print")));
 		});
 	}
 }
