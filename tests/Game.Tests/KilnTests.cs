@@ -5,19 +5,9 @@ using UnityEngine;
 using Xunit;
 
 public class KilnTests {
-	// A player past the first mail, with these prefs, on the main menu.
-	static string Begin(params (string key, int value)[] prefs) {
-		string dir = TestKit.Start();
-		SaveGame.FirstEmail = 1;
-		foreach (var p in prefs) PlayerPrefs.SetInt(p.key, p.value);
-		GameHost.Start("Loader");
-		TestKit.Play("wait 1");
-		return dir;
-	}
-
 	// A fired pot waiting for paint (create state 2): Create opens the painting page.
 	static void Painting(params (string key, int value)[] prefs) {
-		Begin(prefs.Concat(new[] { ("CreateState", 2), ("QuitWasOK", 1), ("GameVersion", 1) }).ToArray());
+		TestKit.Begin(prefs.Concat(new[] { ("CreateState", 2), ("QuitWasOK", 1), ("GameVersion", 1) }).ToArray());
 		TestKit.Play("tap Create", "wait 1.5");
 	}
 
@@ -35,7 +25,7 @@ public class KilnTests {
 
 	[Fact]
 	public void FiringWithAPaintOwnedGoesOnToPaintingAndThePaintedPotIsSaved() {
-		string dir = Begin(("FarbyNo", 1));
+		string dir = TestKit.Begin(("FarbyNo", 1));
 		TestKit.Play("tap Create", "wait 1", "tap Burn", "wait 6");
 		Assert.Equal(MenuState.Painting, GameMenu.instance.menu_state);
 		Assert.Equal(2, SaveGame.getCreateState());
@@ -51,7 +41,7 @@ public class KilnTests {
 
 	[Fact]
 	public void FiringWithNothingToPaintFinishesThePotAndTakePhotoSavesItsPicture() {
-		string dir = Begin();
+		string dir = TestKit.Begin();
 		TestKit.Play("tap Create", "wait 1", "tap Burn", "wait 6");
 		Assert.Equal("GalleryTest", EngineHost.LoadedLevel);
 		DzbanekSave pot = (DzbanekSave)SaveGame.GetObject("Dzban0", typeof(DzbanekSave));

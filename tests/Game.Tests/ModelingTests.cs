@@ -3,16 +3,6 @@ using UnityEngine;
 using Xunit;
 
 public class ModelingTests {
-	// The main menu of a player who has read the first mail (Create shows from then on).
-	static string Begin(params (string key, int value)[] prefs) {
-		string dir = TestKit.Start();
-		SaveGame.FirstEmail = 1;
-		foreach (var p in prefs) PlayerPrefs.SetInt(p.key, p.value);
-		GameHost.Start("Loader");
-		TestKit.Play("wait 1");
-		return dir;
-	}
-
 	static Vector3[] Scales() {
 		return Picker.instance.PunktyKontrolne.Select(t => t.localScale).ToArray();
 	}
@@ -25,7 +15,7 @@ public class ModelingTests {
 
 	[Fact]
 	public void StartOpensTheMainMenuWithAPotOnTheWheel() {
-		Begin();
+		TestKit.Begin();
 		GameMenu m = GameMenu.instance;
 		Assert.Equal(MenuState.MainMenu, m.menu_state);
 		Assert.Equal(m.MainMenuPage.transform.position.x, m.GUICameraHandler.transform.position.x);
@@ -51,13 +41,13 @@ public class ModelingTests {
 
 	[Fact]
 	public void StartInCollectionWithoutSavedPotsOpensTheMainMenu() {
-		Begin(("Start In Collection", 1));
+		TestKit.Begin(("Start In Collection", 1));
 		Assert.Equal(MenuState.MainMenu, GameMenu.instance.menu_state);
 	}
 
 	[Fact]
 	public void CreateMainMenuAndEscapeSwitchPagesAndInputWaitsForTheSwitch() {
-		Begin();
+		TestKit.Begin();
 		TestKit.Play("tap Create", "key Escape"); // Escape on the main menu quits, but not during the switch
 		Assert.False(EngineHost.QuitRequested);
 		TestKit.Play("wait 1");
@@ -72,7 +62,7 @@ public class ModelingTests {
 
 	[Fact]
 	public void DragWidensTheNearestRingAndLeavingSavesItsScale() {
-		Begin();
+		TestKit.Begin();
 		TestKit.Play("tap Create", "wait 1");
 		Vector3[] before = Scales();
 		TestKit.Play("drag Dzbanek 100 0 1");
@@ -91,7 +81,7 @@ public class ModelingTests {
 
 	[Fact]
 	public void DragUpRaisesThePotAndResetReshapesIt() {
-		Begin();
+		TestKit.Begin();
 		TestKit.Play("tap Create", "wait 1");
 		float h = Picker.instance.height_control;
 		TestKit.Play("drag Dzbanek 0 300 2", "wait 0.5");
@@ -105,7 +95,7 @@ public class ModelingTests {
 
 	[Fact]
 	public void ClayChosenOnTheItemsSelectorGoesOnThePot() {
-		Begin();
+		TestKit.Begin();
 		TestKit.Play("tap Create", "wait 1", "tap GlinkaSelector", "wait 1.5");
 		Assert.Equal(MenuState.ItemsSelector, GameMenu.instance.menu_state);
 		BrushSelectorPage page = GameMenu.instance.ItemsSelector.GetComponent<BrushSelectorPage>();
@@ -120,7 +110,7 @@ public class ModelingTests {
 
 	[Fact]
 	public void APotLeftThroughSaveIsOnTheWheelAtTheNextStart() {
-		string dir = Begin();
+		string dir = TestKit.Begin();
 		TestKit.Play("tap Create", "wait 1", "drag Dzbanek 100 0 1", "tap MainMenu", "wait 1", "quit");
 		Vector3[] shape = Scales();
 		float h = Picker.instance.height_control;
@@ -131,7 +121,7 @@ public class ModelingTests {
 
 	[Fact]
 	public void APotOfASessionEndedWithoutSaveIsDropped() {
-		string dir = Begin();
+		string dir = TestKit.Begin();
 		TestKit.Play("tap Create", "wait 1", "drag Dzbanek 100 0 1", "tap MainMenu", "wait 1");
 		Restart(dir); // this session ends without Save
 		Assert.True(PlayerPrefs.HasKey("TempDzban"));
@@ -143,7 +133,7 @@ public class ModelingTests {
 
 	[Fact]
 	public void DraggingTheWheelOnTheMenuSpinsIt() {
-		Begin();
+		TestKit.Begin();
 		PotterWheel wheel = GameMenu.instance.Globus.Wheel;
 		Vector3 at = Camera.main.WorldToScreenPoint(GameObject.Find("WheelDrag").collider.bounds.center);
 		TestKit.Play($"mouse {at.x} {at.y}", "down");
@@ -155,7 +145,7 @@ public class ModelingTests {
 
 	[Fact]
 	public void SoundOffIsAppliedAtStart() {
-		Begin(("SoundONOFF", 0));
+		TestKit.Begin(("SoundONOFF", 0));
 		Assert.True(AudioListener.pause);
 		SaveGame.SoundONOFF = 1;
 		Assert.False(AudioListener.pause);
@@ -163,7 +153,7 @@ public class ModelingTests {
 
 	[Fact]
 	public void TutorialHintsFollowTheHeightThenTheWidth() {
-		Begin();
+		TestKit.Begin();
 		Tutorial t = Tutorial.instance;
 		TestKit.Play("tap Create", "wait 1");
 		Assert.True(t.Tutorial1.activeSelf);

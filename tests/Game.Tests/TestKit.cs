@@ -19,6 +19,16 @@ static class TestKit {
 		return dir;
 	}
 
+	// The main menu of a player who has read the first mail (Create shows from then on), with these prefs.
+	public static string Begin(params (string key, int value)[] prefs) {
+		string dir = Start();
+		SaveGame.FirstEmail = 1;
+		foreach (var p in prefs) PlayerPrefs.SetInt(p.key, p.value);
+		GameHost.Start("Loader");
+		Play("wait 1");
+		return dir;
+	}
+
 	// Runs the host's commands, as a player would give them.
 	public static void Play(params string[] commands) {
 		foreach (string c in commands) GameHost.Run(c);
