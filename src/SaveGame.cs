@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.IO;
+using System.Collections.Generic;
 using System.Xml;
 using System.Xml.Serialization;
 
@@ -119,19 +120,24 @@ public class SaveGame : MonoBehaviour {
 		PlayerPrefs.DeleteKey("TempDzban");
 	}
 
-	public int getSavedDzbaneksNo() {
-		int ile = 0;
+	/// <summary>
+	/// Ids of the pots kept in the collection, oldest first (a deleted pot leaves a gap).
+	/// </summary>
+	static List<int> ZapisaneID() {
+		List<int> id = new List<int>();
 		for (int i=0; i<getSaveID(); i++) {
-			if (PlayerPrefs.HasKey("Dzban"+i)) ile++;
+			if (PlayerPrefs.HasKey("Dzban"+i)) id.Add(i);
 		}
-		return ile;
+		return id;
+	}
+
+	public int getSavedDzbaneksNo() {
+		return ZapisaneID().Count;
 	}
 
 	public int getLastCollectionID() {
-		for (int i=getSaveID()-1; i>=0; i--) {
-			if (PlayerPrefs.HasKey("Dzban"+i)) return i;
-		}
-		return -1;
+		List<int> id = ZapisaneID();
+		return id.Count == 0 ? -1 : id[id.Count-1];
 	}
 
 	public void DeleteDzbanek(int id) {
@@ -141,9 +147,7 @@ public class SaveGame : MonoBehaviour {
 
 	public void FillCollectionSelector(MenuSelector selector) {
 		selector.ClearSelector();
-		for (int i=0; i<getSaveID(); i++) {
-			if (PlayerPrefs.HasKey("Dzban"+i)) selector.AddCollectionItem(i);
-		}
+		foreach (int id in ZapisaneID()) selector.AddCollectionItem(id);
 	}
 
 	/// <summary>

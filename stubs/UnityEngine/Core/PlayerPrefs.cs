@@ -28,7 +28,8 @@ namespace UnityEngine
 		}
 
 		// Written on each Set; during a frame the file is written once at its end.
-		static void Set(string key, object value) { P[key] = value; dirty = true; if (!EngineHost.stepping) Flush(); }
+		static void Set(string key, object value) { P[key] = value; Changed(); }
+		static void Changed() { dirty = true; if (!EngineHost.stepping) Flush(); }
 		internal static void Flush() { if (dirty) Save(); }
 		public static void Save()
 		{
@@ -63,7 +64,7 @@ namespace UnityEngine
 		public static void SetFloat(string key, float value) => Set(key, value);
 		public static void SetString(string key, string value) => Set(key, value ?? "");
 		public static bool HasKey(string key) => P.ContainsKey(key);
-		public static void DeleteKey(string key) { if (P.Remove(key)) { dirty = true; if (!EngineHost.stepping) Flush(); } }
-		public static void DeleteAll() { P.Clear(); dirty = true; if (!EngineHost.stepping) Flush(); }
+		public static void DeleteKey(string key) { if (P.Remove(key)) Changed(); }
+		public static void DeleteAll() { P.Clear(); Changed(); }
 	}
 }
