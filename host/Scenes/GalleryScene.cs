@@ -111,8 +111,8 @@ static class GalleryScene {
 	// SkinnedMesh writes, and the bake camera that draws the 8x64 colour texture and the 32 pattern stripes.
 	static void Pot(LoaderGalerii l) {
 		GameObject root = l.gameObject;
-		l.PunktyKontrolne = new Transform[8];
-		for (int i = 0; i < 8; i++) l.PunktyKontrolne[i] = Kit.Obj("Punkt" + i, root, 0, i * MainScene.PunktyOdstep, 0).transform;
+		l.PunktyKontrolne = new Transform[MainScene.Punkty];
+		for (int i = 0; i < MainScene.Punkty; i++) l.PunktyKontrolne[i] = Kit.Obj("Punkt" + i, root, 0, i * MainScene.PunktyOdstep, 0).transform;
 		GameObject skinGo = Kit.Obj("Dzbanek", root);
 		SkinnedMeshRenderer skin = l.MeshFilterDzbanka = Kit.Add<SkinnedMeshRenderer>(skinGo);
 		skin.sharedMesh = MainScene.PotMesh();

@@ -5,8 +5,6 @@ using UnityEngine;
 static partial class MainScene {
 	static partial void BuildCoins(GameObject gui) {
 		Inventory inv = GameObject.Find("Inventory").GetComponent<Inventory>();
-		Kit.Add<CoinsTexts>(Kit.Obj("CoinsTexts"));
-		BuildMails(inv.mailbox);
 		GameObject[][] packs = { PremiumCategory(inv, ShopCategory.WzorkiPolish, 500), PremiumCategory(inv, ShopCategory.WzorkiHindi, 600) };
 
 		// The auction: the price counts up, then SOLD with its sound, and SellDone.
@@ -43,9 +41,7 @@ static partial class MainScene {
 		e.PrevButton = Btn(eb, Buttons.PrevMail, 200, -320, 160, 80);
 		e.ExitButton = Btn(eb, Buttons.MainMenu, -400, 320, 160, 80);
 
-		// Sending an order plays the progress bar; its end reports the answer. The frame stands clear of the GUI
-		// camera's near plane, so that its send button's collider is hit from outside.
-		OrderPreviewObj.transform.localPosition = new Vector3(0, 0, 50);
+		// Sending an order plays the progress bar; its end reports the answer.
 		Kit.Anim(OrderPreviewObj.gameObject, ("ProgressbarMail", Kit.Clip(2f, (2f, "OrderSent"))));
 
 		// The premium store (GameMenu's): one banner a pack on a slider; the billing answers through Store.
@@ -94,23 +90,6 @@ static partial class MainScene {
 		return u;
 	}
 
-	// Mails from the builder's MailBox on, extended to six: orders (a picture, a pot to copy, a reply) and errands.
-	static void BuildMails(MailBox box) {
-		int[] kasa = { 50, 0, 80, 0, 120, 0 };
-		Email[] mails = new Email[kasa.Length];
-		for (int i = 0; i < mails.Length; i++) {
-			Email e = i < box.Mails.Length ? box.Mails[i] : Kit.Add<Email>(Kit.Obj("Mail" + i, box.gameObject));
-			e.TrescID = "ID_MAIL_" + i;
-			e.isPhoto = e.isReply = kasa[i] > 0;
-			e.PictureName = e.isPhoto ? "order" : "";
-			e.KasaZaZamowienie = kasa[i];
-			e.WarunekWyslanychDzbankow = e.isPhoto ? 1 : 0;
-			e.WarunekSprzedanychDzbankow = i == 1 || i == 3 ? 1 : 0;
-			mails[i] = e;
-		}
-		box.Mails = mails;
-	}
-
 	// A category of locked patterns that a premium pack provides (each unlocks by its object's name), before "All".
 	static GameObject[] PremiumCategory(Inventory inv, ShopCategory cat, int firstId) {
 		WzorekCategory c = Category(inv.gameObject, cat, "ID_CAT_" + cat.ToString().ToUpper(), firstId, 60, 60);
@@ -123,29 +102,5 @@ static partial class MainScene {
 		k.Insert(k.Count - 1, c);
 		inv.Kategorie = k.ToArray();
 		return products;
-	}
-}
-
-// The mail texts (src/Resources/_emails/English/texts: an id line, then the text, blocks split by an empty line),
-// added to TextManager's tables as the editor's import would; Awake comes after every builder has filled them.
-class CoinsTexts : MonoBehaviour {
-	void Awake() {
-		TextManager t = TextManager.instance;
-		if (System.Array.IndexOf(t.locIDs, "ID_MAIL_0") >= 0) return;
-		List<string> ids = new List<string>(t.locIDs), texts = new List<string>();
-		foreach (string block in Resources.Load<TextAsset>("_emails/English/texts").text.Replace("\r", "").Trim().Split("\n\n")) {
-			int nl = block.IndexOf('\n');
-			ids.Add(block.Substring(0, nl));
-			texts.Add(block.Substring(nl + 1));
-		}
-		string[] Add(string[] a) {
-			List<string> l = new List<string>(a);
-			while (l.Count < t.locIDs.Length) l.Add("");
-			l.AddRange(texts);
-			return l.ToArray();
-		}
-		t.locEN = Add(t.locEN); t.locFR = Add(t.locFR); t.locIT = Add(t.locIT); t.locES = Add(t.locES); t.locDE = Add(t.locDE);
-		t.locJP = Add(t.locJP); t.locCS = Add(t.locCS); t.locPL = Add(t.locPL); t.locAR = Add(t.locAR);
-		t.locIDs = ids.ToArray();
 	}
 }

@@ -110,9 +110,10 @@ static partial class MainScene {
 		return s;
 	}
 
-	// The order's photo frame follows the GUI camera over the pages; COINS adds what sending an order uses.
+	// The order's photo frame follows the GUI camera over the pages, clear of its near plane so that the send
+	// button's collider is hit from outside; BuildCoins adds what sending an order uses.
 	static void BuildOrderPreview() {
-		GameObject go = Kit.Obj("OrderPreview", Menu.GUICamera.gameObject, 0, 0, 5);
+		GameObject go = Kit.Obj("OrderPreview", Menu.GUICamera.gameObject, 0, 0, 50);
 		OrderPreview op = OrderPreviewObj = Kit.Add<OrderPreview>(go);
 		Menu.OrderPrev = op;
 		op.PhotoFrame = Kit.Obj("PhotoFrame", go, -380, -220);

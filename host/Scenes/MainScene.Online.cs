@@ -1,4 +1,5 @@
 // The main scene's online and settings parts: e-mail and sharing of a pot, the sign-in object, news, the about page.
+using System.Collections.Generic;
 using UnityEngine;
 
 static partial class MainScene {
@@ -66,13 +67,31 @@ static partial class MainScene {
 		Btn(about, Buttons.MainMenu, -380, -300);
 	}
 
-	// The language tables, as the editor imports them (TextManager.ImportLocalization) from one text file a language.
+	// The language tables, as the editor imports them (TextManager.ImportLocalization) from one text file a language,
+	// then the mail texts (src/Resources/_emails/English/texts: an id line, then the text, blocks split by an empty
+	// line), the same in every language.
 	static void LoadTexts(TextManager t) {
 		string[] files = { "ids", "en", "fr", "it", "es", "de", "jp", "cs", "pl", "ar" };
 		LanguageID[] langs = { LanguageID.LanguageIDs, LanguageID.English, LanguageID.French, LanguageID.Italian, LanguageID.Spanish,
 			LanguageID.German, LanguageID.Japanese, LanguageID.SimplifiedChinese, LanguageID.Polish, LanguageID.Arabic };
 		for (int i = 0; i < files.Length; i++)
 			t.ParseLanguage(Resources.Load<TextAsset>("Online/loc_" + files[i]).text.TrimEnd().Replace("\r\n", "\n").Replace("\n", "\r\n"), langs[i]);
+
+		List<string> ids = new List<string>(t.locIDs), texts = new List<string>();
+		foreach (string block in Resources.Load<TextAsset>("_emails/English/texts").text.Replace("\r", "").Trim().Split("\n\n")) {
+			int nl = block.IndexOf('\n');
+			ids.Add(block.Substring(0, nl));
+			texts.Add(block.Substring(nl + 1));
+		}
+		string[] Add(string[] a) {
+			List<string> l = new List<string>(a);
+			while (l.Count < t.locIDs.Length) l.Add("");
+			l.AddRange(texts);
+			return l.ToArray();
+		}
+		t.locEN = Add(t.locEN); t.locFR = Add(t.locFR); t.locIT = Add(t.locIT); t.locES = Add(t.locES); t.locDE = Add(t.locDE);
+		t.locJP = Add(t.locJP); t.locCS = Add(t.locCS); t.locPL = Add(t.locPL); t.locAR = Add(t.locAR);
+		t.locIDs = ids.ToArray();
 	}
 
 	// A localised text; its turn (played when the language changes) swaps the text half way.

@@ -163,15 +163,20 @@ static partial class MainScene {
 		m.UnlockingPremiumContentQuest = 5;
 	}
 
+	// Six mails: orders (a picture, a pot to copy, a reply, coins) and errands (sell a pot), then a last one.
 	static MailBox BuildMailBox() {
 		GameObject go = Kit.Obj("MailBox");
 		MailBox box = Kit.Add<MailBox>(go);
-		box.Mails = new Email[4];
+		int[] kasa = { 50, 0, 80, 0, 120, 0 };
+		box.Mails = new Email[kasa.Length];
 		for (int i = 0; i < box.Mails.Length; i++) {
 			Email e = Kit.Add<Email>(Kit.Obj("Mail" + i, go));
 			e.TrescID = "ID_MAIL_" + i;
-			e.WarunekWyslanychDzbankow = i == 0 ? 0 : 1;
-			e.KasaZaZamowienie = 10 * i;
+			e.isPhoto = e.isReply = kasa[i] > 0;
+			e.PictureName = e.isPhoto ? "order" : "";
+			e.KasaZaZamowienie = kasa[i];
+			e.WarunekWyslanychDzbankow = e.isPhoto ? 1 : 0;
+			e.WarunekSprzedanychDzbankow = i == 1 || i == 3 ? 1 : 0;
 			box.Mails[i] = e;
 		}
 		return box;
