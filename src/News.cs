@@ -220,6 +220,7 @@ public class News : MonoBehaviour {
 			
 			if(version != PlayerPrefs.GetInt("NewsVersion", -1))
 			{
+				SetExclamation(true);
 			}
 		}
 	}

@@ -1,4 +1,4 @@
-// The start scene "Loader": the splash logo, Loader (which loads the main scene) and ScreenManager.
+// The start scene "Loader": the splash logo, Loader (which loads the main scene), ScreenManager and AndroidStuff.
 using UnityEngine;
 
 static class LoaderScene {
@@ -9,5 +9,6 @@ static class LoaderScene {
 		GameObject logo = Kit.Obj("LogoID", null, 0.5f, 0.5f);
 		Kit.Add<Loader>(Kit.Obj("Loader")).logoIdRenderer = Kit.Add<GUITexture>(logo);
 		Kit.Add<ScreenManager>(Kit.Obj("ScreenManager"));
+		Kit.Add<AndroidStuff>(Kit.Obj("AndroidStuff"));
 	}
 }

@@ -92,9 +92,16 @@ public class OnlineTests {
 			File.WriteAllText(Path.Combine(server, "news", "link.txt"), "http://www.studio.example/news");
 			PlayerPrefs.SetInt("MaxMail", 4);
 			GameHost.Start("Loader");
-			TestKit.Play("wait 1", "tap News", "wait 1.5", "tap NewsBanner");
+			TestKit.Play("wait 1");
+			Assert.True(GameHost.Find("NewsExclamation").renderer.enabled);
+			TestKit.Play("tap News", "wait 1.5", "tap NewsBanner");
+			Assert.False(GameHost.Find("NewsExclamation").renderer.enabled);
 			Assert.Equal(3, PlayerPrefs.GetInt("NewsVersion", 0));
 			Assert.True(TestKit.Logged("OpenURL: http://www.studio.example/news"));
+			File.WriteAllText(Path.Combine(server, "news", "version.txt"), "4");
+			GameHost.Start("Loader");
+			TestKit.Play("wait 1");
+			Assert.True(GameHost.Find("NewsExclamation").renderer.enabled);
 		});
 	}
 
