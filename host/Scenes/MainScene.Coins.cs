@@ -41,8 +41,10 @@ static partial class MainScene {
 		e.PrevButton = Btn(eb, Buttons.PrevMail, 200, -320, 160, 80);
 		e.ExitButton = Btn(eb, Buttons.MainMenu, -400, 320, 160, 80);
 
-		// Sending an order plays the progress bar; its end reports the answer.
-		Kit.Anim(OrderPreviewObj.gameObject, ("ProgressbarMail", Kit.Clip(2f, (2f, "OrderSent"))));
+		// Sending an order fills the progress bar; its end reports the answer.
+		AnimationClip progressbarMail = Kit.Clip(2f, (2f, "OrderSent"));
+		progressbarMail.SetCurve("", typeof(OrderPreview), "Progress", new AnimationCurve(new Keyframe(0, 0), new Keyframe(2f, 1)));
+		Kit.Anim(OrderPreviewObj.gameObject, ("ProgressbarMail", progressbarMail));
 
 		// The premium store (GameMenu's): one banner a pack on a slider; the billing answers through Store.
 		GameObject pp = Menu.PremiumContentPage.gameObject;

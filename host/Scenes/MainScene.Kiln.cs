@@ -14,10 +14,12 @@ static partial class MainScene {
 		bakeCam.targetTexture = new RenderTexture(256, 256, 0);
 		Kit.Add<BakeCamera>(bakeGo).BakeCam = bakeCam;
 
-		// The kiln: the progress bar and its texts, the fire effects, and the clip whose events end the firing.
+		// The kiln: the progress bar and its texts, the fire effects, and the clip that fills the bar and whose events end the firing.
 		GameObject page = Menu.BurnPage.gameObject;
 		Burn burn = Menu.burnController = Kit.Add<Burn>(page);
-		Kit.Anim(page, ("Progressbar", Kit.Clip(4f, (3f, "Ready"), (3.3f, "DisableFireFX"), (4f, "EndBurning"))));
+		AnimationClip progressbar = Kit.Clip(4f, (3f, "Ready"), (3.3f, "DisableFireFX"), (4f, "EndBurning"));
+		progressbar.SetCurve("", typeof(Burn), "Progress", new AnimationCurve(new Keyframe(0, 0), new Keyframe(2.9f, 1)));
+		Kit.Anim(page, ("Progressbar", progressbar));
 		burn.Texts = Kit.Obj("Texts", page, 0, -250, -1);
 		burn.progressText = Text(burn.Texts, "ProgressText", "Firing", 0);
 		burn.labelText = Text(burn.Texts, "ProgressLabel", "0 %", 150);

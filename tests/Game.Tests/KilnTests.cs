@@ -26,7 +26,11 @@ public class KilnTests {
 	[Fact]
 	public void FiringWithAPaintOwnedGoesOnToPaintingAndThePaintedPotIsSaved() {
 		string dir = TestKit.Begin(("FarbyNo", 1));
-		TestKit.Play("tap Create", "wait 1", "tap Burn", "wait 6");
+		TestKit.Play("tap Create", "wait 1", "tap Burn", "wait 2");
+		TextMesh label = GameObject.Find("ProgressLabel").GetComponent<TextMesh>();
+		Assert.InRange(int.Parse(label.text.Split(' ')[0]), 1, 99);
+		TestKit.Play("wait 4");
+		Assert.Equal("100 %", label.text);
 		Assert.Equal(MenuState.Painting, GameMenu.instance.menu_state);
 		Assert.Equal(2, SaveGame.getCreateState());
 		Assert.Equal(1, SaveGame.TotalDzbaneksNo);

@@ -1,5 +1,7 @@
-// Stand-in for the Unity engine: legacy Animation with named clips that run over game time and fire their events by SendMessage.
+// Stand-in for the Unity engine: legacy Animation with named clips that run over game time, write their float curves
+// into the animated components' fields and fire their events by SendMessage.
 using System.Collections.Generic;
+using System.Reflection;
 
 namespace UnityEngine
 {
@@ -26,10 +28,29 @@ namespace UnityEngine
 		public WrapMode wrapMode;
 		readonly List<AnimationEvent> list = new List<AnimationEvent>();
 		public AnimationEvent[] events => list.ToArray();
+		readonly List<(string path, System.Type type, string property, AnimationCurve curve)> curves = new List<(string, System.Type, string, AnimationCurve)>();
 		public void AddEvent(AnimationEvent evt)
 		{
 			int i = list.FindLastIndex(e => e.time <= evt.time);
 			list.Insert(i + 1, evt);
+		}
+
+		public void SetCurve(string relativePath, System.Type type, string propertyName, AnimationCurve curve)
+		{
+			curves.RemoveAll(c => c.path == relativePath && c.type == type && c.property == propertyName);
+			if (curve != null) curves.Add((relativePath, type, propertyName, curve));
+		}
+
+		// Writes each curve's value at that time into the field of the component on the object at its path.
+		internal void Sample(GameObject root, float time)
+		{
+			foreach (var c in curves)
+			{
+				Transform t = string.IsNullOrEmpty(c.path) ? root.transform : root.transform.Find(c.path);
+				Component target = t != null ? t.GetComponent(c.type) : null;
+				FieldInfo field = c.type.GetField(c.property, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+				if (target != null && field != null) field.SetValue(target, c.curve.Evaluate(time));
+			}
 		}
 	}
 
@@ -40,6 +61,7 @@ namespace UnityEngine
 		public bool enabled;
 		public float time;
 		public WrapMode wrapMode;
+		internal float sampleTime;
 		public float length => clip.length;
 		public float normalizedTime
 		{
@@ -63,7 +85,7 @@ namespace UnityEngine
 			}
 			if (to >= len) to = len;
 			Due(due, from, to);
-			time = to;
+			time = sampleTime = to;
 			if (!loop && to >= len && wrapMode != WrapMode.ClampForever)
 			{
 				enabled = false;
@@ -121,7 +143,9 @@ namespace UnityEngine
 			foreach (var s in states.ToArray())
 			{
 				if (!s.enabled) continue;
-				foreach (var e in s.Advance(Time.deltaTime))
+				var due = s.Advance(Time.deltaTime);
+				s.clip.Sample(gameObject, s.sampleTime);
+				foreach (var e in due)
 				{
 					object arg = e.Argument;
 					if (arg == null) gameObject.SendMessage(e.functionName, SendMessageOptions.DontRequireReceiver);
