@@ -13,7 +13,6 @@ public static class GameHost {
 		EngineHost.DataPath = Path.GetFullPath(dataPath);
 		EngineHost.ResourcesPath = Path.Combine(AppContext.BaseDirectory, "Resources");
 		EngineHost.Reset();
-		EngineHost.QuitRequested = false;
 		TextManager.instanceID = 0; // a fresh start in the same process
 		EngineHost.SetScreen(1024, 768, 160);
 		Register("Loader", LoaderScene.Build);
@@ -86,7 +85,9 @@ public static class GameHost {
 		case "key": EngineHost.PressKey(Enum.Parse<KeyCode>(rest, true)); break;
 		case "gui": EngineHost.GuiClick = rest; break;
 		case "type": EngineHost.TypedText = rest; break;
-		case "quit": EngineHost.QuitRequested = true; return;
+		case "pause": EngineHost.Pause(true); return;
+		case "resume": EngineHost.Pause(false); break;
+		case "quit": EngineHost.Quit(); return;
 		default: EngineHost.Log("host: unknown command: " + line); return;
 		}
 		EngineHost.Step();

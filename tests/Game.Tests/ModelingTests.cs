@@ -120,6 +120,16 @@ public class ModelingTests {
 	}
 
 	[Fact]
+	public void APotShapedBeforeTheGameWentToTheBackgroundIsOnTheWheelAfterQuitting() {
+		string dir = TestKit.Begin();
+		TestKit.Play("tap Create", "wait 1", "drag Dzbanek 100 0 1");
+		Vector3[] shape = Scales();
+		TestKit.Play("pause", "quit");
+		Restart(dir);
+		Assert.Equal(shape, Scales());
+	}
+
+	[Fact]
 	public void APotOfASessionEndedWithoutSaveIsDropped() {
 		string dir = TestKit.Begin();
 		TestKit.Play("tap Create", "wait 1", "drag Dzbanek 100 0 1", "tap MainMenu", "wait 1");

@@ -39,6 +39,8 @@ public class OtherScenesTests {
 		Assert.Equal(9, SaveGame.WzorkiNo);
 		// A demo limit: the mailbox button waits for the first painted pot.
 		Assert.False(UnityEngine.Object.FindObjectOfType<MainmenuPage>().NewMail.activeSelf);
+		TestKit.Play("pause", "resume", "wait 0.1"); // back from the background, the demo starts anew
+		Assert.Equal(2, TestKit.Log.Count(l => l == "Loading level AppleDemo"));
 	}
 
 	[Fact]
@@ -109,6 +111,9 @@ public class OtherScenesTests {
 		Assert.Equal("Witaj", q.Messages[(int)LanguageID.Polish]);
 		Assert.Equal("English", q.Messages[(int)LanguageID.English]);
 		Assert.True(File.Exists(Path.Combine(dir, "Questy", "Quest_002.xml")));
+		TestKit.Play("gui +", "quit"); // the day is kept as the tool is destroyed on quit
+		GameHost.Setup(dir);
+		Assert.Equal(2, PlayerPrefs.GetInt("EditedDay"));
 	}
 
 	[Fact]

@@ -28,7 +28,7 @@ namespace UnityEngine
 		internal static double Now, levelStart;
 		internal static int frame, suspend;
 		internal static string pendingLoad;
-		internal static bool stepping;
+		internal static bool stepping, quit;
 		static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
 		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 
@@ -42,6 +42,7 @@ namespace UnityEngine
 			foreach (var c in components) c.IsDestroyed = true;
 			objects.Clear(); components.Clear(); destroys.Clear(); invokes.Clear(); coroutines.Clear();
 			Now = levelStart = 0; frame = suspend = 0;
+			QuitRequested = quit = false;
 			pendingLoad = LoadedLevel = GuiClick = TypedText = null;
 			Input.Clear();
 			Acceleration = Vector3.zero;
@@ -95,7 +96,26 @@ namespace UnityEngine
 				if (destroys[i].at <= Now + 1e-6) { var o = destroys[i].obj; destroys.RemoveAt(i--); Object.DestroyNow(o); }
 			EndFrameInput();
 			stepping = false;
+			if (QuitRequested) Quit();
 			PlayerPrefs.Flush();
+		}
+
+		// As Unity quits (at the end of the frame that asked): OnApplicationQuit to every live script, the objects
+		// destroyed (OnDisable, OnDestroy), then PlayerPrefs written.
+		public static void Quit()
+		{
+			QuitRequested = true;
+			if (stepping || quit) return;
+			quit = true;
+			foreach (var mb in Scripts()) if (mb.CanRun) Call(mb, "OnApplicationQuit");
+			foreach (var g in objects.ToArray()) if (!g.IsDestroyed && g.transform.par == null) g.DestroyTree();
+			PlayerPrefs.Save();
+		}
+
+		// The device sends the game to the background (true) and brings it back (false).
+		public static void Pause(bool paused)
+		{
+			foreach (var mb in Scripts()) if (mb.CanRun) Call(mb, "OnApplicationPause", paused);
 		}
 
 		public static void Run(float seconds)

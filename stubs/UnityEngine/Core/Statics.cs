@@ -66,7 +66,7 @@ namespace UnityEngine
 		public static void LoadLevelAsync(string levelName) => EngineHost.pendingLoad = levelName;
 		public static void OpenURL(string url) => EngineHost.Log?.Invoke("OpenURL: " + url);
 		public static void ExternalCall(string functionName, params object[] args) => EngineHost.Log?.Invoke("ExternalCall: " + functionName + "(" + string.Join(", ", args) + ")");
-		public static void Quit() => EngineHost.QuitRequested = true;
+		public static void Quit() => EngineHost.Quit();
 	}
 
 	public static class Debug
