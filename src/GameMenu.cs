@@ -991,5 +991,23 @@ public class GameMenu : MonoBehaviour {
 	}
 	public void ShowAppleDemoAlert(){
 		int index = (int)TextManager.instance.selectedLanguage;
+		// The resume that closing the alert brings does not restart the demo (Picker.OnApplicationPause).
+		PlayerPrefs.SetString("isAlertPause", "alert");
+		EtceteraAndroid.showAlert("Demo", AppleDemoAlertTexts[index], "OK");
 	}
+
+	// By LanguageID.
+	static readonly string[] AppleDemoAlertTexts = {
+		"This is not available in the demo. Get the full version of the game to unlock it.",
+		"Ceci n'est pas disponible dans la démo. Procurez-vous la version complète du jeu pour le débloquer.",
+		"Dies ist in der Demo nicht verfügbar. Hol dir die Vollversion des Spiels, um es freizuschalten.",
+		"Non è disponibile nella demo. Prendi la versione completa del gioco per sbloccarlo.",
+		"No está disponible en la demo. Consigue la versión completa del juego para desbloquearlo.",
+		"これは体験版では利用できません。製品版を入手してロックを解除してください。",
+		"试玩版中不可用。请获取完整版游戏以解锁。",
+		"데모 버전에서는 사용할 수 없습니다. 정식 버전을 받아 잠금을 해제하세요.",
+		"Dit is niet beschikbaar in de demo. Haal de volledige versie van het spel om het te ontgrendelen.",
+		"To nie jest dostępne w wersji demo. Kup pełną wersję gry, aby to odblokować.",
+		"هذا غير متاح في النسخة التجريبية. احصل على النسخة الكاملة من اللعبة لفتحه.",
+	};
 }

@@ -243,6 +243,7 @@ public class MainmenuPage : MonoBehaviour {
 
     public void ShowCollectionFullAlert()
     {
+        switchObjectOn((GameObject)Instantiate(CollectionFullAlert));
     }
     
 

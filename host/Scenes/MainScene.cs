@@ -160,6 +160,9 @@ static partial class MainScene {
 		m.Buyfullversion.SetActive(false);
 		m.CollectionFullAlert = Kit.Obj("CollectionFullAlert", page, 0, 0, -2);
 		m.CollectionFullAlert.SetActive(false);
+		Kit.Add<CollectionFullAlert>(m.CollectionFullAlert);
+		Kit.Mat(m.CollectionFullAlert);
+		OnlineText(m.CollectionFullAlert, "CollectionFullText", "ID_COLLECTION_FULL", 0, 0);
 		m.UnlockingPremiumContentQuest = 5;
 	}
 

@@ -11,6 +11,11 @@ public class EtceteraAndroid
 		Debug.Log("Toast: " + text);
 	}
 
+	public static void showAlert(string title, string message, string positiveButton)
+	{
+		Debug.Log("Alert: " + title + ": " + message + " [" + positiveButton + "]");
+	}
+
 	public static void showEmailComposer(string toAddress, string subject, string text, bool isHTML, string attachmentFilePath = null)
 	{
 		Debug.Log("Email composer: to '" + toAddress + "', subject '" + subject + "', body '" + text + "'" + (isHTML ? " (HTML)" : "") + (attachmentFilePath != null ? ", attachment " + attachmentFilePath : ""));

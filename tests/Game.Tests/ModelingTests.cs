@@ -106,6 +106,14 @@ public class ModelingTests {
 		Assert.Equal(1, Picker.instance.getSave().glinka_id);
 		TestKit.Play("tap Back", "wait 1");
 		Assert.Equal(MenuState.Modeling, GameMenu.instance.menu_state);
+		// A collection over its slots: Create shows the alert, which goes a second later, and stays on the menu.
+		for (int i = 0; i <= SaveGame.instance.MaxDzbaneksNo; i++) SaveGame.SetObject("Dzban" + i, new DzbanekSave());
+		PlayerPrefs.SetInt("SaveID", SaveGame.instance.MaxDzbaneksNo + 1);
+		TestKit.Play("tap MainMenu", "wait 1", "tap Create", "wait 0.5");
+		Assert.Equal("Collection full", GameObject.Find("CollectionFullText").GetComponent<TextMesh>().text);
+		TestKit.Play("wait 1");
+		Assert.False(GameObject.Find("CollectionFullText"));
+		Assert.Equal(MenuState.MainMenu, GameMenu.instance.menu_state);
 	}
 
 	[Fact]

@@ -39,6 +39,10 @@ public class OtherScenesTests {
 		Assert.Equal(9, SaveGame.WzorkiNo);
 		// A demo limit: the mailbox button waits for the first painted pot.
 		Assert.False(UnityEngine.Object.FindObjectOfType<MainmenuPage>().NewMail.activeSelf);
+		// A blocked action shows the device's alert; the resume that closing it brings keeps the demo going.
+		TestKit.Play("tap Create", "wait 1", "tap GlinkaSelector", "pause", "resume", "wait 0.1");
+		Assert.True(TestKit.Logged("Alert: Demo: This is not available in the demo."));
+		Assert.Equal(1, TestKit.Log.Count(l => l == "Loading level AppleDemo"));
 		TestKit.Play("pause", "resume", "wait 0.1"); // back from the background, the demo starts anew
 		Assert.Equal(2, TestKit.Log.Count(l => l == "Loading level AppleDemo"));
 	}
