@@ -14,13 +14,15 @@ static partial class MainScene {
 		Kit.Add<SaveGame>(Kit.Obj("SaveGame")); // the full Google Play variant: its defaults
 		Kit.Add<Platform>(Kit.Obj("Platform")); // the screen aspect that IPadTransform layouts follow
 
-		// Cameras: the main one flies between the side ("wylot") and the centre ("wlot") pose.
+		// Cameras: the main one flies between the side ("wylot") and the centre ("wlot") pose. It sits where
+		// PremiumContentScript keeps it and faces the pivot, the wheel's centre.
 		GameObject pivot = Kit.Obj("Camera Pivot");
 		Kit.Anim(pivot);
 		CameraMoveControl camMove = Kit.Add<CameraMoveControl>(pivot);
 		camMove.AnimacjaWlotu = Kit.Clip(1f, (1f, "WlotEnd"));
 		camMove.AnimacjaWylotu = Kit.Clip(1f, (1f, "WylotEnd"));
-		GameObject mainCamGo = Kit.Obj("Main Camera", pivot, 0, 2.5f, -20);
+		GameObject mainCamGo = Kit.Obj("Main Camera", pivot, 3.4f, 9.05f, -19.42f);
+		mainCamGo.transform.localRotation = Quaternion.Euler(24.7f, -9.9f, 0);
 		mainCamGo.tag = "MainCamera";
 		Camera mainCam = Kit.Cam(mainCamGo, 0, ~((1 << GuiLayer) | (1 << SelectorLayer)));
 		mainCam.fov = 23;

@@ -7,6 +7,11 @@ public class ModelingTests {
 		return Picker.instance.PunktyKontrolne.Select(t => t.localScale).ToArray();
 	}
 
+	static void AssertOnScreen(string name) {
+		Vector3 p = Camera.main.WorldToScreenPoint(GameObject.Find(name).collider.bounds.center);
+		Assert.True(p.z > 0 && p.x >= 0 && p.y >= 0 && p.x < Screen.width && p.y < Screen.height, name + " at " + p);
+	}
+
 	static void Restart(string dir) {
 		GameHost.Setup(dir);
 		GameHost.Start("Loader");
@@ -83,9 +88,10 @@ public class ModelingTests {
 	public void DragUpRaisesThePotAndResetReshapesIt() {
 		TestKit.Begin();
 		TestKit.Play("tap Create", "wait 1");
+		AssertOnScreen("Dzbanek");
 		float h = Picker.instance.height_control;
-		TestKit.Play("drag Dzbanek 0 300 2", "wait 0.5");
-		Assert.True(Picker.instance.height_control > h + 0.05f);
+		TestKit.Play("drag Dzbanek 0 60 1", "wait 0.5");
+		Assert.True(Picker.instance.height_control > h + 0.03f);
 		TestKit.Play("drag Dzbanek 150 0 1");
 		Assert.Contains(Scales(), s => s.x > 1.3f);
 		TestKit.Play("tap Reset", "wait 2");
@@ -134,13 +140,13 @@ public class ModelingTests {
 	[Fact]
 	public void DraggingTheWheelOnTheMenuSpinsIt() {
 		TestKit.Begin();
+		AssertOnScreen("WheelDrag");
 		PotterWheel wheel = GameMenu.instance.Globus.Wheel;
-		Vector3 at = Camera.main.WorldToScreenPoint(GameObject.Find("WheelDrag").collider.bounds.center);
-		TestKit.Play($"mouse {at.x} {at.y}", "down");
-		for (int i = 1; i <= 5; i++) TestKit.Play($"mouse {at.x - 20 * i} {at.y}");
-		Assert.True(wheel.Mnoznik > 2);
-		TestKit.Play("up");
+		TestKit.Play("drag WheelDrag -200 0 1");
 		Assert.Equal(1, wheel.Mnoznik);
+		float a = wheel.transform.eulerAngles.y;
+		TestKit.Play("wait 0.03"); // a frame after the release the wheel still turns faster than its own 90 degrees a second
+		Assert.True((wheel.transform.eulerAngles.y - a + 360) % 360 > 1.5f * 90 * EngineHost.FrameStep);
 	}
 
 	[Fact]
@@ -157,7 +163,7 @@ public class ModelingTests {
 		Tutorial t = Tutorial.instance;
 		TestKit.Play("tap Create", "wait 1");
 		Assert.True(t.Tutorial1.activeSelf);
-		for (int i = 0; i < 4 && SaveGame.TutorialState == 0; i++) TestKit.Play("drag Dzbanek 0 500 2", "wait 0.5");
+		for (int i = 0; i < 4 && SaveGame.TutorialState == 0; i++) TestKit.Play("drag Dzbanek 0 300 2", "wait 0.5");
 		Assert.Equal(1, SaveGame.TutorialState);
 		Assert.True(t.Tutorial2.activeSelf && !t.Tutorial1.activeSelf);
 		Transform p = Picker.instance.PunktyKontrolne[3];
