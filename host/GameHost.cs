@@ -100,25 +100,25 @@ public static class GameHost {
 	// The named object's collider centre as the highest camera that sees its layer shows it; of several
 	// objects with that name (e.g. each page's MainMenu button) the first one on screen.
 	static Vector3? ScreenPoint(string name) {
-		Vector3? first = null;
 		foreach (Collider c in UnityEngine.Object.FindObjectsOfType(typeof(Collider)))
 			if (c.gameObject.name == name) {
 				Vector3? p = Project(c.gameObject);
-				if (p != null && p.Value.x >= 0 && p.Value.y >= 0 && p.Value.x < Screen.width && p.Value.y < Screen.height) return p;
-				first = first ?? p;
+				if (p != null) return p;
 			}
 		GameObject go = GameObject.Find(name);
-		if (first == null && go != null) first = Project(go);
-		if (first == null) EngineHost.Log("host: no active object " + name + " that a camera sees");
-		return first;
+		Vector3? q = go != null ? Project(go) : null;
+		if (q == null) EngineHost.Log("host: no active object " + name + " that a camera sees");
+		return q;
 	}
 
+	// Null when that camera does not show it on screen (off the screen or behind the camera).
 	static Vector3? Project(GameObject go) {
 		Camera cam = null;
 		foreach (Camera c in Camera.allCameras)
 			if ((c.cullingMask & (1 << go.layer)) != 0 && (cam == null || c.depth > cam.depth)) cam = c;
 		if (cam == null) return null;
 		Vector3 p = cam.WorldToScreenPoint(go.collider ? go.collider.bounds.center : go.transform.position);
+		if (p.z <= 0 || p.x < 0 || p.y < 0 || p.x >= Screen.width || p.y >= Screen.height) return null;
 		return new Vector3(p.x, p.y, 0);
 	}
 }
