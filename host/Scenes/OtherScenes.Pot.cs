@@ -130,9 +130,9 @@ static partial class OtherScenes {
 
 		GameObject invGo = Kit.Obj("Inventory");
 		Materialy clay = Kit.Add<Materialy>(Kit.Obj("Glina0", invGo));
-		clay.TeksturaName = "glina0";
-		clay.TeksturaBurnedName = new string[] { "glina0_burned" };
-		clay.TeksturaBump = new string[] { "bump0" };
+		clay.TeksturaName = "Glinki_0"; // the main scene's first clay and its pictures
+		clay.TeksturaBurnedName = new string[] { "Glinki_0_burned" };
+		clay.TeksturaBump = new string[] { "bump_0" };
 		Inventory inv = Kit.Add<Inventory>(invGo);
 		inv.Kategorie = new WzorekCategory[] { new WzorekCategory { Kategoria = ShopCategory.Glinki, NazwaKategori = "ID_CAT_CLAY", Lista = new Materialy[] { clay } } };
 		inv.DefaultGlina = clay;

@@ -56,14 +56,19 @@ public class KilnTests {
 	}
 
 	[Fact]
-	public void PaintBlendsTowardTheColourAndUndoTakesTheStrokeBack() {
-		Painting(("FarbyNo", 1));
-		Color[] before = Picker.instance.TeksturaKolorow.GetPixels();
-		Choose("ColorsSelector", 0);
-		TestKit.Play("drag Dzbanek 0 -40 1");
-		Assert.NotEqual(before, Picker.instance.TeksturaKolorow.GetPixels());
-		Assert.Single(Picker.instance.getSave().historia_farby);
-		TestKit.Play("tap Undo", "wait 0.5");
+	public void EachPaintBlendsTowardItsColourAndUndoTakesTheStrokeBack() {
+		Painting(("FarbyNo", 1), ("ItemKupiony103", 1));
+		Color[] before = Picker.instance.TeksturaKolorow.GetPixels(), last = before;
+		for (int n = 0; n < 4; n++) {
+			Choose("ColorsSelector", n);
+			Assert.Equal(100 + n, Picker.instance.wybrany_material.id);
+			TestKit.Play("drag Dzbanek 0 -40 1");
+			Assert.NotEqual(last, last = Picker.instance.TeksturaKolorow.GetPixels());
+			TestKit.Play("tap Back", "wait 1.5");
+		}
+		Assert.False(TestKit.Logged("Exception"));
+		Assert.Equal(4, Picker.instance.getSave().historia_farby.Count);
+		TestKit.Play("tap ColorsSelector", "wait 1.5", "tap Undo", "wait 0.5", "tap Undo", "wait 0.5", "tap Undo", "wait 0.5", "tap Undo", "wait 0.5");
 		Assert.Equal(before, Picker.instance.TeksturaKolorow.GetPixels());
 		Assert.Empty(Picker.instance.getSave().historia_farby);
 	}
