@@ -19,12 +19,9 @@ static class GalleryScene {
 		theme.wall3 = Wall(room, "Wall3", 0, 3, -20);
 		theme.wall4 = Wall(room, "Wall4", -20, 3, 0);
 		theme.ground = Wall(room, "Ground", 0, -0.1f, 0);
-		theme.bkg_preview_name = "bkg_preview";
-		theme.bkg_preview_blue_name = "bkg_preview_blue";
-		theme.bkg_preview_ground_name = "bkg_preview_ground";
-		theme.bkg_cottage_preview_name = "bkg_cottage_preview";
-		theme.bkg_cottage_preview_blue_name = "bkg_cottage_preview_blue";
-		theme.bkg_cottage_preview_ground_name = "bkg_cottage_preview_ground";
+		// Each room's pictures (src/Resources/_photothemes) are named as their fields without "_name": bkg_hall_preview_blue, ...
+		foreach (System.Reflection.FieldInfo f in typeof(Theme2).GetFields())
+			if (f.Name.EndsWith("_name")) f.SetValue(theme, f.Name.Substring(0, f.Name.Length - 5));
 
 		GameObject pivot = Kit.Obj("Camera Pivot", null, 0, 1, 0);
 		GalleryCameraControl orbit = Kit.Add<GalleryCameraControl>(pivot);

@@ -137,13 +137,18 @@ public class KilnTests {
 	public void ThemesPurchaseShowsChangeBackgroundAndTheHandHintPlaysOnce() {
 		Gallery(("pl.lorlarix.pottery.themes", 1));
 		Theme2 room = Theme2.instance;
-		Assert.Equal("bkg_preview_blue", room.wall1.renderer.material.mainTexture.name);
+		void Room(string p) => Assert.Equal(new[] { p + "_blue", p, p + "_ground" }, new[] { room.wall1, room.wall2, room.ground }.Select(w => w.renderer.material.mainTexture.name));
+		Room("bkg_preview");
 		TestKit.Play("tap ChangeBackground", "wait 0.5");
-		Assert.Equal("bkg_cottage_preview_blue", room.wall1.renderer.material.mainTexture.name);
+		Room("bkg_cottage_preview");
 		Assert.Equal(4, SaveGame.TutorialState);
 		Assert.True(Hand.instance.gameObject.activeSelf);
 		TestKit.Play("wait 4");
 		Assert.False(Hand.instance.gameObject.activeSelf);
+		foreach (string r in new[] { "bkg_gallery_", "bkg_hall_", "bkg_hangings_", "bkg_japan_", "bkg_neandertal_", "bkg_" }) {
+			TestKit.Play("tap ChangeBackground", "wait 0.5");
+			Room(r + "preview");
+		}
 		TestKit.Play("tap ExitGallery", "wait 1", "tap Gallery", "wait 3");
 		Assert.False(GameObject.Find("Hand"));
 	}
