@@ -62,12 +62,15 @@ static partial class MainScene {
 		foreach (WzorekCategory c in inv.Kategorie) {
 			c.Specjalna = c.Kategoria == ShopCategory.Glinki || c.Kategoria == ShopCategory.Farby || c.Kategoria == ShopCategory.Ornaments;
 			if (c.Kategoria == ShopCategory.Ornaments)
-				for (int i = 0; i < c.Lista.Length; i++) {
-					Materialy_Ornament o = Kit.Add<Materialy_Ornament>(c.Lista[i].gameObject);
-					o.Mesh = Lathe(Punkty, 3, 6 + 2 * i);
-					o.Szew = Szew(o.Mesh.vertexCount / (7 + 2 * i), 6 + 2 * i);
-				}
+				for (int i = 0; i < c.Lista.Length; i++) Ornament(c.Lista[i].gameObject, i);
 		}
+	}
+
+	// The n-th ornament's mesh (ids from 1001 on: 1000 is the plain pot), also for the viewers' PrintMaterials.
+	public static void Ornament(GameObject go, int n) {
+		Materialy_Ornament o = Kit.Add<Materialy_Ornament>(go);
+		o.Mesh = Lathe(Punkty, 3, 6 + 2 * n);
+		o.Szew = Szew(o.Mesh.vertexCount / (7 + 2 * n), 6 + 2 * n);
 	}
 
 	static TextMesh Text(GameObject parent, string name, string text, float x) {

@@ -189,7 +189,7 @@ static partial class MainScene {
 			Category(go, ShopCategory.Glinki, "ID_CAT_CLAY", 0, 0, 0, 50),
 			Category(go, ShopCategory.Farby, "ID_CAT_COLORS", 100, 0, 0, 0, 20),
 			Category(go, ShopCategory.WzorkiBasic, "ID_CAT_BASIC", 200, 0, 30, 30),
-			Category(go, ShopCategory.Ornaments, "ID_CAT_ORNAMENTS", 300, 40, 40),
+			Category(go, ShopCategory.Ornaments, "ID_CAT_ORNAMENTS", 1001, 40, 40),
 			Category(go, ShopCategory.All, "ID_CAT_ALL", 400, 0),
 		};
 		inv.DefaultGlina = inv.Kategorie[0].Lista[0];

@@ -18,7 +18,7 @@ static partial class OtherScenes {
 		loader.MeshZFreezowany = pot.output;
 		loader.GlinaMaterial = pot.glina;
 		loader.Stripes = pot.stripes;
-		loader.PrintMaterial = pot.print;
+		loader.PrintMaterial = pot.print[0];
 		loader.TeksturaKolorow = new Texture2D(8, 64);
 
 		GameObject pivot = Kit.Obj("Camera Pivot");
@@ -73,7 +73,7 @@ static partial class OtherScenes {
 		loader.MeshZFreezowany = pot.output;
 		loader.GlinaMaterial = pot.glina;
 		loader.Stripes = pot.stripes;
-		loader.PrintMaterials = new Materialy[] { pot.print };
+		loader.PrintMaterials = pot.print;
 		loader.TeksturaKolorow = new Texture2D(8, 64);
 		// The web page: it answers the player's SayHello with the pot to show.
 		Action<string> log = EngineHost.Log;
@@ -86,8 +86,8 @@ static partial class OtherScenes {
 	}
 
 	// The pot as a viewer scene holds it: eight control points (bones), a ring mesh skinned a ring a bone (placeholder
-	// for the ornament's mesh), the frozen output, the bake camera, 32 stripes, one clay (id 0) and ornament 1000.
-	static (Transform[] punkty, SkinnedMeshRenderer skin, MeshRenderer output, Material glina, Renderer[] stripes, Materialy print) Pot(RenderTexture bake) {
+	// for the plain pot's mesh), the frozen output, the bake camera, 32 stripes, one clay (id 0) and the ornaments.
+	static (Transform[] punkty, SkinnedMeshRenderer skin, MeshRenderer output, Material glina, Renderer[] stripes, Materialy[] print) Pot(RenderTexture bake) {
 		const int rings = 8, seg = 12;
 		GameObject root = Kit.Obj("Dzbanek");
 		root.layer = PotLayer;
@@ -136,10 +136,14 @@ static partial class OtherScenes {
 		Inventory inv = Kit.Add<Inventory>(invGo);
 		inv.Kategorie = new WzorekCategory[] { new WzorekCategory { Kategoria = ShopCategory.Glinki, NazwaKategori = "ID_CAT_CLAY", Lista = new Materialy[] { clay } } };
 		inv.DefaultGlina = clay;
-		Materialy print = Kit.Add<Materialy>(Kit.Obj("Ornament1000", invGo));
-		print.id = 1000;
-		print.Kategoria = ShopCategory.Ornaments;
-		Kit.Add<Materialy_Ornament>(print.gameObject).Mesh = mesh;
+		Materialy[] print = new Materialy[3]; // at id - 1000: the plain pot, then the main scene's two ornaments
+		for (int i = 0; i < print.Length; i++) {
+			print[i] = Kit.Add<Materialy>(Kit.Obj("Ornament" + (1000 + i), invGo));
+			print[i].id = 1000 + i;
+			print[i].Kategoria = ShopCategory.Ornaments;
+			if (i == 0) Kit.Add<Materialy_Ornament>(print[i].gameObject).Mesh = mesh;
+			else MainScene.Ornament(print[i].gameObject, i - 1);
+		}
 		return (punkty, skin, outGo.GetComponent<MeshRenderer>(), glina, stripes, print);
 	}
 }

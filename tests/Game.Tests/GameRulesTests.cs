@@ -104,12 +104,12 @@ public class GameRulesTests {
 	[Fact]
 	public void SellBidsUpToThePotsPriceAndPaysIt() {
 		TestKit.Start("Pottery"); // the main scene's Inventory prices the materials
-		DzbanekSave pot = new DzbanekSave { glinka_id = 1, ornament_id = 300 };
+		DzbanekSave pot = new DzbanekSave { glinka_id = 1, ornament_id = 1001 };
 		pot.save_wzorkow[0].material_id = pot.save_wzorkow[5].material_id = 201; // one pattern counts once
 		pot.save_wzorkow[9].material_id = 202;
 		SaveGame.SetObject("Dzban0", pot);
 		Inventory inv = Inventory.instance;
-		int price = 10 + inv.getInventoryItemByID(1).Cena + inv.getInventoryItemByID(300).Cena + inv.getInventoryItemByID(201).Cena + inv.getInventoryItemByID(202).Cena;
+		int price = 10 + inv.getInventoryItemByID(1).Cena + inv.getInventoryItemByID(1001).Cena + inv.getInventoryItemByID(201).Cena + inv.getInventoryItemByID(202).Cena;
 		GameObject item = new GameObject("Item");
 		item.SetActive(false);
 		item.AddComponent<MenuSelectorItem>().saveID = 0;

@@ -93,20 +93,20 @@ public class KilnTests {
 
 	[Fact]
 	public void OrnamentSwapsThePotsMeshAndItsIdIsSaved() {
-		Painting(("OrnamentsNo", 1), ("ItemKupiony300", 1));
+		Painting(("OrnamentsNo", 1), ("ItemKupiony1001", 1));
 		Mesh plain = Picker.instance.MeshFilterDzbanka.sharedMesh;
 		Choose("OrnametSelector", 0);
 		TestKit.Play("wait 1");
-		Mesh ornament = Inventory.instance.getInventoryItemByID(300).GetComponent<Materialy_Ornament>().Mesh;
+		Mesh ornament = Inventory.instance.getInventoryItemByID(1001).GetComponent<Materialy_Ornament>().Mesh;
 		Assert.NotSame(plain, ornament);
 		Assert.Same(ornament, Picker.instance.MeshFilterDzbanka.sharedMesh);
 		TestKit.Play("tap Back", "wait 1.5", "tap MainMenu", "wait 1");
-		Assert.Equal(300, ((DzbanekSave)SaveGame.GetObject("TempDzban", typeof(DzbanekSave))).ornament_id);
+		Assert.Equal(1001, ((DzbanekSave)SaveGame.GetObject("TempDzban", typeof(DzbanekSave))).ornament_id);
 	}
 
 	// The last finished pot (PhotoShoot keeps it as "Gallery Dzban") opened in the gallery again from the collection.
 	static string Gallery(params (string key, int value)[] prefs) {
-		DzbanekSave pot = new DzbanekSave { height = 0.4f, ornament_id = 301 };
+		DzbanekSave pot = new DzbanekSave { height = 0.4f, ornament_id = 1002 };
 		for (int i = 0; i < 8; i++) pot.Skale[i] = new Vector3(1.2f, 1, 1.2f);
 		string dir = TestKit.Start();
 		SaveGame.SetObject("Dzban0", pot);
@@ -122,7 +122,7 @@ public class KilnTests {
 	public void FromTheCollectionTheAlbumPhotoGoesToTheDeviceAndExitReturns() {
 		string dir = Gallery(("TutorialState", 4));
 		Assert.Equal("GalleryTest", EngineHost.LoadedLevel);
-		Assert.Same(Inventory.instance.getInventoryItemByID(301).GetComponent<Materialy_Ornament>().Mesh, Object.FindObjectOfType<LoaderGalerii>().MeshFilterDzbanka.sharedMesh);
+		Assert.Same(Inventory.instance.getInventoryItemByID(1002).GetComponent<Materialy_Ornament>().Mesh, Object.FindObjectOfType<LoaderGalerii>().MeshFilterDzbanka.sharedMesh);
 		Assert.False(GameObject.Find("ChangeBackground")); // no themes purchase
 		Assert.False(GameObject.Find("Hand"));
 		TestKit.Play("tap TakePhoto2", "wait 1.5"); // the flash ends in the collection

@@ -91,13 +91,16 @@ public class OtherScenesTests {
 	}
 
 	[Fact]
-	public void ViewerRebuildsThePotThatTheServerHolds() {
-		string xml = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", "Other", "pot.xml")).Replace(">0.8<", ">0.5<");
+	public void ViewerRebuildsThePotThatTheServerHoldsWithItsOrnament() {
+		string xml = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", "Other", "pot.xml")).Replace(">0.8<", ">0.5<").Replace(">1000<", ">1002<");
 		WithServer("Viewer", f => TestKit.Play("wait 1"), xml);
 		Assert.True(TestKit.Logged("ExternalCall: SayHello"));
+		Assert.False(TestKit.Logged("Exception"));
+		ViewerLoaderWWW viewer = UnityEngine.Object.FindObjectOfType<ViewerLoaderWWW>();
+		Assert.Same(viewer.PrintMaterials[2].GetComponent<Materialy_Ornament>().Mesh, viewer.MeshFilterDzbanka.sharedMesh);
 		Vector3[] v = GameObject.Find("DzbanekFreezed").GetComponent<MeshFilter>().mesh.vertices;
 		Assert.Equal(0.5f * 0.9f * 7, v.Max(p => p.y), 4);
-		Assert.Equal(0.5f * 1.4f, v.Max(p => p.x), 4);
+		Assert.Equal(1.4f, v.Max(p => p.x), 4); // the ornament is a lathed pot of radius 1
 	}
 
 	[Fact]
