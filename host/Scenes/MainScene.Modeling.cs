@@ -177,7 +177,9 @@ static partial class MainScene {
 		GameObject podpis = Kit.Obj("Podpis", item, 0, -size / 2 + 15, -1);
 		msi.Podpis = Kit.Add<TextMesh>(podpis);
 		Kit.Mat(podpis);
-		Kit.Add<TextSettings>(podpis).mScale = 1;
+		TextSettings ts = Kit.Add<TextSettings>(podpis);
+		ts.textID = "ID_GUI_ITEM"; // an empty text: a category's name or a shop price is written over it, a painting item has none
+		ts.mScale = 1;
 		s.ItemPrefab = item;
 		return s;
 	}
@@ -196,7 +198,7 @@ static partial class MainScene {
 		Kit.Add<TextMesh>(create);
 		Kit.Mat(create);
 		c.CreateButton = Kit.Add<TextSettings>(create);
-		c.CreateButton.textID = "ID_GUI_CREATE";
+		c.CreateButton.textID = c.CreateButton.oTextID = "ID_GUI_CREATE"; // CollectionPage's Start restores oTextID before this Start sets it
 		c.CreateButton.mScale = 1;
 		Selector(page, "CollectionSelector", -120, 200, SelectorButtonMode.CollectionItem).PamietajSelekcje = true;
 	}

@@ -121,11 +121,14 @@ public class CoinsTests {
 	}
 
 	[Fact]
-	public void ConsoleButtonsSetMoneyAndTheMail() {
+	public void ConsoleButtonsSetMoneyAndTheMailAndUnlockThePacks() {
 		TestKit.Start("Loader");
-		TestKit.Play("wait 1", "gui Console", "gui 100000$", "type 9", "gui Set Quest", "gui Restore tr.", "gui Exit Console");
+		TestKit.Play("wait 1", "gui Console", "gui 100000$", "type 9", "gui Set Quest", "gui Restore tr.", "gui Unlock All", "gui Exit Console");
 		Assert.Equal(100000, SaveGame.getKapucha());
 		Assert.Equal(5, SaveGame.MaxMail); // clamped to the last mail
 		Assert.True(TestKit.Logged("nothing to restore"));
+		TestKit.Play("tap Shop", "wait 1"); // the packs' categories show, named
+		Assert.Equal(6, GameMenu.instance.ShopPage.GetComponent<ShopPage>().SelektorKategori.itemsy_selectora.Count);
+		Assert.False(TestKit.NoTextShown());
 	}
 }

@@ -62,6 +62,7 @@ public class KilnTests {
 		for (int n = 0; n < 4; n++) {
 			Choose("ColorsSelector", n);
 			Assert.Equal(100 + n, Picker.instance.wybrany_material.id);
+			Assert.False(TestKit.NoTextShown());
 			TestKit.Play("drag Dzbanek 0 -40 1");
 			Assert.NotEqual(last, last = Picker.instance.TeksturaKolorow.GetPixels());
 			TestKit.Play("tap Back", "wait 1.5");
@@ -97,6 +98,7 @@ public class KilnTests {
 		Mesh plain = Picker.instance.MeshFilterDzbanka.sharedMesh;
 		Choose("OrnametSelector", 0);
 		TestKit.Play("wait 1");
+		Assert.False(TestKit.NoTextShown());
 		Mesh ornament = Inventory.instance.getInventoryItemByID(1001).GetComponent<Materialy_Ornament>().Mesh;
 		Assert.NotSame(plain, ornament);
 		Assert.Same(ornament, Picker.instance.MeshFilterDzbanka.sharedMesh);

@@ -98,6 +98,7 @@ public class ModelingTests {
 		TestKit.Begin();
 		TestKit.Play("tap Create", "wait 1", "tap GlinkaSelector", "wait 1.5");
 		Assert.Equal(MenuState.ItemsSelector, GameMenu.instance.menu_state);
+		Assert.False(TestKit.NoTextShown());
 		BrushSelectorPage page = GameMenu.instance.ItemsSelector.GetComponent<BrushSelectorPage>();
 		Assert.Equal(new[] { 0, 1 }, page.BrushSelector.itemsy_selectora.Select(i => i.GetComponent<MenuSelectorItem>().material.id));
 		Vector3 at = GameMenu.instance.GUICamera.WorldToScreenPoint(page.BrushSelector.itemsy_selectora[1].collider.bounds.center);

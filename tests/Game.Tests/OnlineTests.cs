@@ -115,6 +115,7 @@ public class OnlineTests {
 		TestKit.Play("wait 1", "tap About", "wait 1.5", "tap MainFlag", "tap Flag1", "wait 1.5");
 		Assert.Equal(LanguageID.French, TextManager.instance.selectedLanguage);
 		Assert.Equal("À propos", GameObject.Find("AboutTitle").GetComponent<TextMesh>().text);
+		Assert.False(TestKit.NoTextShown());
 		GameHost.Setup(dir);
 		GameHost.Start("Loader");
 		TestKit.Play("wait 1");

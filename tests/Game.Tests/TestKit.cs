@@ -34,6 +34,11 @@ static class TestKit {
 		foreach (string c in commands) GameHost.Run(c);
 	}
 
+	// TextManager's mark of a text id that its tables lack, on an active TextMesh.
+	public static bool NoTextShown() {
+		return Array.Exists(UnityEngine.Object.FindObjectsOfType(typeof(TextMesh)), t => ((TextMesh)t).text == "NO TEXT!!!");
+	}
+
 	public static bool Logged(string part) {
 		lock (Log) return Log.Exists(l => l.Contains(part));
 	}
