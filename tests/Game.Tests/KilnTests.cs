@@ -60,14 +60,20 @@ public class KilnTests {
 	}
 
 	[Fact]
-	public void PaintBlendsTowardTheColourAndUndoTakesTheStrokeBack() {
-		Painting(("FarbyNo", 1));
-		Color[] before = Picker.instance.TeksturaKolorow.GetPixels();
-		Choose("ColorsSelector", 0);
-		TestKit.Play("drag Dzbanek 0 -40 1");
-		Assert.NotEqual(before, Picker.instance.TeksturaKolorow.GetPixels());
-		Assert.Single(Picker.instance.getSave().historia_farby);
-		TestKit.Play("tap Undo", "wait 0.5");
+	public void EachPaintBlendsTowardItsColourAndUndoTakesTheStrokeBack() {
+		Painting(("FarbyNo", 1), ("ItemKupiony103", 1));
+		Color[] before = Picker.instance.TeksturaKolorow.GetPixels(), last = before;
+		for (int n = 0; n < 4; n++) {
+			Choose("ColorsSelector", n);
+			Assert.Equal(100 + n, Picker.instance.wybrany_material.id);
+			Assert.False(TestKit.NoTextShown());
+			TestKit.Play("drag Dzbanek 0 -40 1");
+			Assert.NotEqual(last, last = Picker.instance.TeksturaKolorow.GetPixels());
+			TestKit.Play("tap Back", "wait 1.5");
+		}
+		Assert.False(TestKit.Logged("Exception"));
+		Assert.Equal(4, Picker.instance.getSave().historia_farby.Count);
+		TestKit.Play("tap ColorsSelector", "wait 1.5", "tap Undo", "wait 0.5", "tap Undo", "wait 0.5", "tap Undo", "wait 0.5", "tap Undo", "wait 0.5");
 		Assert.Equal(before, Picker.instance.TeksturaKolorow.GetPixels());
 		Assert.Empty(Picker.instance.getSave().historia_farby);
 	}
@@ -92,20 +98,21 @@ public class KilnTests {
 
 	[Fact]
 	public void OrnamentSwapsThePotsMeshAndItsIdIsSaved() {
-		Painting(("OrnamentsNo", 1), ("ItemKupiony300", 1));
+		Painting(("OrnamentsNo", 1), ("ItemKupiony1001", 1));
 		Mesh plain = Picker.instance.MeshFilterDzbanka.sharedMesh;
 		Choose("OrnametSelector", 0);
 		TestKit.Play("wait 1");
-		Mesh ornament = Inventory.instance.getInventoryItemByID(300).GetComponent<Materialy_Ornament>().Mesh;
+		Assert.False(TestKit.NoTextShown());
+		Mesh ornament = Inventory.instance.getInventoryItemByID(1001).GetComponent<Materialy_Ornament>().Mesh;
 		Assert.NotSame(plain, ornament);
 		Assert.Same(ornament, Picker.instance.MeshFilterDzbanka.sharedMesh);
 		TestKit.Play("tap Back", "wait 1.5", "tap MainMenu", "wait 1");
-		Assert.Equal(300, ((DzbanekSave)SaveGame.GetObject("TempDzban", typeof(DzbanekSave))).ornament_id);
+		Assert.Equal(1001, ((DzbanekSave)SaveGame.GetObject("TempDzban", typeof(DzbanekSave))).ornament_id);
 	}
 
 	// The last finished pot (PhotoShoot keeps it as "Gallery Dzban") opened in the gallery again from the collection.
 	static string Gallery(params (string key, int value)[] prefs) {
-		DzbanekSave pot = new DzbanekSave { height = 0.4f, ornament_id = 301 };
+		DzbanekSave pot = new DzbanekSave { height = 0.4f, ornament_id = 1002 };
 		for (int i = 0; i < 8; i++) pot.Skale[i] = new Vector3(1.2f, 1, 1.2f);
 		string dir = TestKit.Start();
 		SaveGame.SetObject("Dzban0", pot);
@@ -121,7 +128,7 @@ public class KilnTests {
 	public void FromTheCollectionTheAlbumPhotoGoesToTheDeviceAndExitReturns() {
 		string dir = Gallery(("TutorialState", 4));
 		Assert.Equal("GalleryTest", EngineHost.LoadedLevel);
-		Assert.Same(Inventory.instance.getInventoryItemByID(301).GetComponent<Materialy_Ornament>().Mesh, Object.FindObjectOfType<LoaderGalerii>().MeshFilterDzbanka.sharedMesh);
+		Assert.Same(Inventory.instance.getInventoryItemByID(1002).GetComponent<Materialy_Ornament>().Mesh, Object.FindObjectOfType<LoaderGalerii>().MeshFilterDzbanka.sharedMesh);
 		Assert.False(GameObject.Find("ChangeBackground")); // no themes purchase
 		Assert.False(GameObject.Find("Hand"));
 		TestKit.Play("tap TakePhoto2", "wait 1.5"); // the flash ends in the collection
@@ -136,13 +143,18 @@ public class KilnTests {
 	public void ThemesPurchaseShowsChangeBackgroundAndTheHandHintPlaysOnce() {
 		Gallery(("pl.lorlarix.pottery.themes", 1));
 		Theme2 room = Theme2.instance;
-		Assert.Equal("bkg_preview_blue", room.wall1.renderer.material.mainTexture.name);
+		void Room(string p) => Assert.Equal(new[] { p + "_blue", p, p + "_ground" }, new[] { room.wall1, room.wall2, room.ground }.Select(w => w.renderer.material.mainTexture.name));
+		Room("bkg_preview");
 		TestKit.Play("tap ChangeBackground", "wait 0.5");
-		Assert.Equal("bkg_cottage_preview_blue", room.wall1.renderer.material.mainTexture.name);
+		Room("bkg_cottage_preview");
 		Assert.Equal(4, SaveGame.TutorialState);
 		Assert.True(Hand.instance.gameObject.activeSelf);
 		TestKit.Play("wait 4");
 		Assert.False(Hand.instance.gameObject.activeSelf);
+		foreach (string r in new[] { "bkg_gallery_", "bkg_hall_", "bkg_hangings_", "bkg_japan_", "bkg_neandertal_", "bkg_" }) {
+			TestKit.Play("tap ChangeBackground", "wait 0.5");
+			Room(r + "preview");
+		}
 		TestKit.Play("tap ExitGallery", "wait 1", "tap Gallery", "wait 3");
 		Assert.False(GameObject.Find("Hand"));
 	}
