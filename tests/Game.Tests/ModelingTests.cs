@@ -182,7 +182,7 @@ public class ModelingTests {
 		Tutorial t = Tutorial.instance;
 		TestKit.Play("tap Create", "wait 1");
 		Assert.True(t.Tutorial1.activeSelf);
-		for (int i = 0; i < 4 && SaveGame.TutorialState == 0; i++) TestKit.Play("drag Dzbanek 0 300 2", "wait 0.5");
+		for (int i = 0; i < 6 && SaveGame.TutorialState == 0; i++) TestKit.Play("drag Dzbanek 0 300 2", "wait 0.5"); // the start height is random
 		Assert.Equal(1, SaveGame.TutorialState);
 		Assert.True(t.Tutorial2.activeSelf && !t.Tutorial1.activeSelf);
 		Transform p = Picker.instance.PunktyKontrolne[3];
