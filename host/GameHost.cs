@@ -113,7 +113,7 @@ public static class GameHost {
 	}
 
 	// Null when that camera does not show it on screen (off the screen or behind the camera).
-	static Vector3? Project(GameObject go) {
+	public static Vector3? Project(GameObject go) {
 		Camera cam = null;
 		foreach (Camera c in Camera.allCameras)
 			if ((c.cullingMask & (1 << go.layer)) != 0 && (cam == null || c.depth > cam.depth)) cam = c;

@@ -7,11 +7,6 @@ public class ModelingTests {
 		return Picker.instance.PunktyKontrolne.Select(t => t.localScale).ToArray();
 	}
 
-	static void AssertOnScreen(string name) {
-		Vector3 p = Camera.main.WorldToScreenPoint(GameObject.Find(name).collider.bounds.center);
-		Assert.True(p.z > 0 && p.x >= 0 && p.y >= 0 && p.x < Screen.width && p.y < Screen.height, name + " at " + p);
-	}
-
 	static void Restart(string dir) {
 		GameHost.Setup(dir);
 		GameHost.Start("Loader");
@@ -63,6 +58,14 @@ public class ModelingTests {
 		TestKit.Play("tap Create", "wait 1", "tap MainMenu", "wait 1");
 		Assert.Equal(MenuState.MainMenu, GameMenu.instance.menu_state);
 		Assert.Equal(GameMenu.instance.MainMenuPage.transform.position.x, GameMenu.instance.GUICameraHandler.transform.position.x);
+		// A collection over its slots: Create shows the alert, which goes a second later, and stays on the menu.
+		for (int i = 0; i <= SaveGame.instance.MaxDzbaneksNo; i++) SaveGame.SetObject("Dzban" + i, new DzbanekSave());
+		PlayerPrefs.SetInt("SaveID", SaveGame.instance.MaxDzbaneksNo + 1);
+		TestKit.Play("tap Create", "wait 0.5");
+		Assert.Equal("Collection full", GameObject.Find("CollectionFullText").GetComponent<TextMesh>().text);
+		TestKit.Play("wait 1");
+		Assert.False(GameObject.Find("CollectionFullText"));
+		Assert.Equal(MenuState.MainMenu, GameMenu.instance.menu_state);
 	}
 
 	[Fact]
@@ -88,7 +91,7 @@ public class ModelingTests {
 	public void DragUpRaisesThePotAndResetReshapesIt() {
 		TestKit.Begin();
 		TestKit.Play("tap Create", "wait 1");
-		AssertOnScreen("Dzbanek");
+		Assert.NotNull(GameHost.Project(GameObject.Find("Dzbanek")));
 		float h = Picker.instance.height_control;
 		TestKit.Play("drag Dzbanek 0 60 1", "wait 0.5");
 		Assert.True(Picker.instance.height_control > h + 0.03f);
@@ -113,14 +116,6 @@ public class ModelingTests {
 		Assert.Equal(1, Picker.instance.getSave().glinka_id);
 		TestKit.Play("tap Back", "wait 1");
 		Assert.Equal(MenuState.Modeling, GameMenu.instance.menu_state);
-		// A collection over its slots: Create shows the alert, which goes a second later, and stays on the menu.
-		for (int i = 0; i <= SaveGame.instance.MaxDzbaneksNo; i++) SaveGame.SetObject("Dzban" + i, new DzbanekSave());
-		PlayerPrefs.SetInt("SaveID", SaveGame.instance.MaxDzbaneksNo + 1);
-		TestKit.Play("tap MainMenu", "wait 1", "tap Create", "wait 0.5");
-		Assert.Equal("Collection full", GameObject.Find("CollectionFullText").GetComponent<TextMesh>().text);
-		TestKit.Play("wait 1");
-		Assert.False(GameObject.Find("CollectionFullText"));
-		Assert.Equal(MenuState.MainMenu, GameMenu.instance.menu_state);
 	}
 
 	[Fact]
@@ -159,7 +154,7 @@ public class ModelingTests {
 	[Fact]
 	public void DraggingTheWheelOnTheMenuSpinsIt() {
 		TestKit.Begin();
-		AssertOnScreen("WheelDrag");
+		Assert.NotNull(GameHost.Project(GameObject.Find("WheelDrag")));
 		PotterWheel wheel = GameMenu.instance.Globus.Wheel;
 		TestKit.Play("drag WheelDrag -200 0 1");
 		Assert.Equal(1, wheel.Mnoznik);
