@@ -15,14 +15,14 @@ static partial class MainScene {
 		Kit.Add<Platform>(Kit.Obj("Platform")); // the screen aspect that IPadTransform layouts follow
 
 		// Cameras: the main one flies between the side ("wylot") and the centre ("wlot") pose. It sits where
-		// PremiumContentScript keeps it and faces the pivot, the wheel's centre.
+		// PremiumContentScript keeps it and faces the wheel's axis at half the tallest pot (y 3.15), so the whole column shows.
 		GameObject pivot = Kit.Obj("Camera Pivot");
 		Kit.Anim(pivot);
 		CameraMoveControl camMove = Kit.Add<CameraMoveControl>(pivot);
 		camMove.AnimacjaWlotu = Kit.Clip(1f, (1f, "WlotEnd"));
 		camMove.AnimacjaWylotu = Kit.Clip(1f, (1f, "WylotEnd"));
 		GameObject mainCamGo = Kit.Obj("Main Camera", pivot, 3.4f, 9.05f, -19.42f);
-		mainCamGo.transform.localRotation = Quaternion.Euler(24.7f, -9.9f, 0);
+		mainCamGo.transform.localRotation = Quaternion.Euler(16.7f, -9.9f, 0);
 		mainCamGo.tag = "MainCamera";
 		Camera mainCam = Kit.Cam(mainCamGo, 0, ~((1 << GuiLayer) | (1 << SelectorLayer)));
 		mainCam.fov = 23;

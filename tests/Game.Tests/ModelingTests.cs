@@ -100,6 +100,13 @@ public class ModelingTests {
 		TestKit.Play("tap Reset", "wait 2");
 		Assert.All(Scales(), s => Assert.InRange(s.x, 0.89f, 1.11f));
 		Assert.InRange(Picker.instance.height_control, 0.19f, 0.41f);
+		// At full height every ring stays on screen and the top one can be widened.
+		for (int i = 0; i < 5; i++) TestKit.Play("drag Dzbanek 0 500 2");
+		TestKit.Play("wait 1");
+		Assert.True(Picker.instance.height_control > 0.99f);
+		Assert.All(Picker.instance.PunktyKontrolne, t => Assert.NotNull(GameHost.Project(t.gameObject)));
+		TestKit.Play("drag Punkt7 150 0 1", "tap MainMenu", "wait 1");
+		Assert.True(((DzbanekSave)SaveGame.GetObject("TempDzban", typeof(DzbanekSave))).Skale[7].x > 1.3f);
 	}
 
 	[Fact]
