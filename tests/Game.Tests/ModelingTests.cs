@@ -95,13 +95,13 @@ public class ModelingTests {
 		float h = Picker.instance.height_control;
 		TestKit.Play("drag Dzbanek 0 60 1", "wait 0.5");
 		Assert.True(Picker.instance.height_control > h + 0.03f);
-		TestKit.Play("drag Dzbanek 150 0 1");
+		TestKit.Play("drag Punkt2 150 0 1");
 		Assert.Contains(Scales(), s => s.x > 1.3f);
 		TestKit.Play("tap Reset", "wait 2");
 		Assert.All(Scales(), s => Assert.InRange(s.x, 0.89f, 1.11f));
 		Assert.InRange(Picker.instance.height_control, 0.19f, 0.41f);
-		// At full height every ring stays on screen and the top one can be widened.
-		for (int i = 0; i < 5; i++) TestKit.Play("drag Dzbanek 0 500 2");
+		// At full height (the start height is random, so up to 8 drags) every ring stays on screen and the top one can be widened.
+		for (int i = 0; i < 8 && Picker.instance.height_control < 1; i++) TestKit.Play("drag Dzbanek 0 500 2");
 		TestKit.Play("wait 1");
 		Assert.True(Picker.instance.height_control > 0.99f);
 		Assert.All(Picker.instance.PunktyKontrolne, t => Assert.NotNull(GameHost.Project(t.gameObject)));
