@@ -37,14 +37,14 @@ public class AutoResolutionGUI : MonoBehaviour {
 		
 	private  void  UpdatePos ( ){	
 		Vector3 tmp = (orginal_position - Root.position);
-		tmp.x +=  StrechX;
+		// Ratio of screen width to 1024, e.g. 768 px wide gives 0.75, times the set stretch.
+		float strech = StrechX * (float)Screen.width / 1024f;
+		tmp.x *=  strech;
 		
 		this.transform.position = tmp+Root.position;
 		
-		// Ratio of screen width to 1024, e.g. 768 px wide gives 0.75.
-		StrechX = (float)Screen.width / 1024f;
 		Vector3 tmp2 = 
-			new Vector3(orginal_scale.x * StrechX , orginal_scale.y * StrechX, orginal_scale.z * StrechX);
+			new Vector3(orginal_scale.x * strech , orginal_scale.y * strech, orginal_scale.z * strech);
 		
 
 	}

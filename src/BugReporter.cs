@@ -18,8 +18,8 @@ public class BugReporter : MonoBehaviour
 			XmlSerializer xmlSerializer = new XmlSerializer(raport.GetType());
 			using (MemoryStream memoryStream = new MemoryStream()) {
 				xmlSerializer.Serialize(memoryStream, raport);
-				// ASCII encoding turns every non-ASCII character in the XML into '?'.
-				profileXmlStr = Encoding.ASCII.GetString(memoryStream.ToArray());
+				// The serializer writes UTF-8 behind a byte-order mark, which the string leaves out.
+				profileXmlStr = Encoding.UTF8.GetString(memoryStream.ToArray()).TrimStart('\uFEFF');
 			}
 		}
 		print(profileXmlStr);

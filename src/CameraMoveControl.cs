@@ -96,9 +96,10 @@ public class CameraMoveControl : MonoBehaviour
 	{
 		if (state != CameraState.Side)
 		{
-			// Jumping to 0.99 before Play shows the end pose almost immediately.
-			animation["wylot"].normalizedTime = 0.99f;
+			// Jumping to 0.99 after Play, which rewinds a stopped clip, shows the end pose almost
+			// immediately.
 			animation.Play("wylot");
+			animation["wylot"].normalizedTime = 0.99f;
 			state = CameraState.Side;
 		}
 	}
@@ -107,8 +108,8 @@ public class CameraMoveControl : MonoBehaviour
 	{
 		if (state != CameraState.Center)
 		{
-			animation["wlot"].normalizedTime = 0.99f;
 			animation.Play("wlot");
+			animation["wlot"].normalizedTime = 0.99f;
 			state = CameraState.Center;
 		}
 	}

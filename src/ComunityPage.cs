@@ -110,7 +110,7 @@ public class ComunityPage : MonoBehaviour {
 		
 		yield return w;
 		
-		Facebook.instance.PostWall();
+		if (string.IsNullOrEmpty(w.error)) Facebook.instance.PostWall();
 		
 		bytess = null;
 		
@@ -149,6 +149,7 @@ public class ComunityPage : MonoBehaviour {
 		yield return w;
 		Action done = string.IsNullOrEmpty(w.error) ? GameMenu.onComunitySendSuccess : GameMenu.onComunitySendError;
 		if (done != null) done();
+		if (!string.IsNullOrEmpty(w.error)) yield break;
 		
 		SaveGame.PublishedDzbaneksNo += 1;
 		if(!SaveGame.instance.Demo) GameCenterObject.instance.SubmitHighscore("id.lcp.SharedTotal",SaveGame.PublishedDzbaneksNo);

@@ -121,7 +121,7 @@ public class Console : MonoBehaviour
 			
 			if(GUI.Button(new Rect(0,220,110,30),"FullScreen"))
 			{
-				Screen.SetResolution(Screen.width, Screen.height,false);
+				Screen.SetResolution(Screen.width, Screen.height,true);
 			}
 			
 			if(GUI.Button(new Rect(130,20,150,30),"Iinternet "+GameCenterObject.instance.internetReachability))

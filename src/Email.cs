@@ -38,7 +38,7 @@ public class Email : MonoBehaviour
 		{
 			Unlocked = true;
 		}
-		else
+		else if(unlockedCopy == 0)
 		{
 			Unlocked = false;
 		}

@@ -146,7 +146,7 @@ public class Flag : MonoBehaviour
 			UvStart.x = 44.0f / 1024.0f;
 			UvStart.y = 42.0f / 1024.0f;
 			UvEnd.x   = 186.0f / 1024.0f;
-			UvEnd.y   = 0.182f;
+			UvEnd.y   = 184.0f / 1024.0f;
 			break;
 		case LanguageID.Japanese:
 			UvStart.x = 728.0f / 1024.0f;

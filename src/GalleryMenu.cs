@@ -344,7 +344,9 @@ public class GalleryMenu : MonoBehaviour
 			
 		Texture2D texture = new Texture2D(rt.width, rt.height, TextureFormat.ARGB32, false);
 		texture.ReadPixels(new Rect(0, 0, rt.width, rt.height), 0, 0);
-				
+		RenderTexture.active = null;
+		PhotoShootCamera.targetTexture = null;
+		RenderTexture.ReleaseTemporary(rt);
 
 		byte[] bytes = texture.EncodeToPNG();
 		string PicturePath = SaveGame.GetMasterPath() +  PictureName;	

@@ -252,8 +252,7 @@ public class IPadTransform : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Stores the current transform into the slot of the active aspect; 0.67 has no branch here, so
-	/// it is never saved.
+	/// Stores the current transform into the slot of the active aspect.
 	/// </summary>
 	public void Save()
 	{
@@ -273,6 +272,11 @@ public class IPadTransform : MonoBehaviour
 			{
 				Aspect_0_62.origPosition=transform.localPosition;
 				Aspect_0_62.origScale   =transform.localScale;	
+			}
+			if(Platform.PickedAspect==0.67)
+			{
+				Aspect_0_67.origPosition=transform.localPosition;
+				Aspect_0_67.origScale   =transform.localScale;	
 			}
 			if(Platform.PickedAspect==0.75)
 			{

@@ -34,18 +34,18 @@ public class IconGlue : MonoBehaviour {
 
     /// <summary>
     /// Glues again. The snap alone sets a glued axis whatever the position, so Offset is left out of
-    /// it and added once on the glued axes only, as the first glue did; repeated calls do not drift.
+    /// it and added again on the glued axes only; the others keep it from the first glue, so
+    /// repeated calls do not drift.
     /// </summary>
     public void ManualInit()
     {
         Vector3 offset = Offset;
-        int glued = (Vertical != eLepyVertical.NieLep ? 1 : 0) + (Horizontal != eLepyHorizontal.NieLep ? 1 : 0);
         Offset = Vector3.zero;
         UpdateLepy();
         Offset = offset;
         Vector3 pos = transform.position;
-        if (Vertical != eLepyVertical.NieLep) pos.y += offset.y * glued;
-        if (Horizontal != eLepyHorizontal.NieLep) pos.x += offset.x * glued;
+        if (Vertical != eLepyVertical.NieLep) pos.y += offset.y;
+        if (Horizontal != eLepyHorizontal.NieLep) pos.x += offset.x;
         transform.position = pos;
     }
 
@@ -66,9 +66,6 @@ public class IconGlue : MonoBehaviour {
             // The shift is by the gap between the bounds edge and the screen edge, so the bounds
             // edge ends up on the screen border.
             pos.y += topRight.y - renderer.bounds.max.y;
-            // Offset is added once per axis that gets snapped, so it counts twice when both are
-            // set.
-            pos += Offset;
             transform.position = pos;
         }
         if (Vertical == eLepyVertical.Dol)
@@ -78,7 +75,6 @@ public class IconGlue : MonoBehaviour {
 
             Vector3 pos = transform.position;
             pos.y += topRight.y - renderer.bounds.min.y;
-            pos += Offset;
             transform.position = pos;
         }
         if (Horizontal == eLepyHorizontal.Prawo)
@@ -88,7 +84,6 @@ public class IconGlue : MonoBehaviour {
 
             Vector3 pos = transform.position;
             pos.x += topRight.x - renderer.bounds.max.x;
-            pos += Offset;
             transform.position = pos;
         }
         if (Horizontal == eLepyHorizontal.Lewo)
@@ -98,8 +93,8 @@ public class IconGlue : MonoBehaviour {
 
             Vector3 pos = transform.position;
             pos.x += topRight.x - renderer.bounds.min.x;
-            pos += Offset;
             transform.position = pos;
         }
+        transform.position += Offset;
     }
 }

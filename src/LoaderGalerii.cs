@@ -128,6 +128,7 @@ public class LoaderGalerii : MonoBehaviour {
 				float hh = height_control;
 				
 				Materialy glinka = Inventory.instance.getInventoryItemByID(save.glinka_id);
+				if(glinka == null){ glinka = Inventory.instance.DefaultGlina; }
 				if(glinka != null)
 				{
 					int id_burned = 0;
@@ -159,8 +160,6 @@ public class LoaderGalerii : MonoBehaviour {
 				
 				
 				((Renderer)MeshZFreezowany).material.SetTexture("_MainTex",BakeCamera.instance.getBakedTexture());
-				
-				if(glinka == null){ glinka = Inventory.instance.DefaultGlina; }
 				
 				for(int zz=0;zz!=PunktyKontrolne.Length;zz++){
 					PunktyKontrolne[zz].localScale = save.Skale[zz];
@@ -285,6 +284,7 @@ public class LoaderGalerii : MonoBehaviour {
 			
 		}else{
 			wybrany_material = null;
+			Znaczek = null;
 		}
 	}
 	

@@ -42,7 +42,7 @@ public class Materialy : MonoBehaviour {
 		// Restores the snapshot and clears it so the next isUnlocked takes a fresh one.
 		if (unlockedCopy == 1) 
 			Unlocked = true;
-		else 
+		else if (unlockedCopy == 0) 
 			Unlocked = false;
 		unlockedCopy = 2;
 	}

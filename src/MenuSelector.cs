@@ -206,7 +206,7 @@ public class MenuSelector : MonoBehaviour {
 						// Switching brush category frees assets left by the previous list before
 						// it is refilled.
 						Resources.UnloadUnusedAssets();
-                        if (item != getSelection())
+                        if (item != prev_category_selection)
                         {
 
                             if (prev_category_selection)
@@ -550,8 +550,8 @@ public class MenuSelector : MonoBehaviour {
     }
 
     /// <summary>
-    /// Selects the pot with this save ID, or the first item if none matches; an empty list passes
-    /// null on.
+    /// Selects the pot with this save ID, or the first item if none matches; an empty list selects
+    /// nothing.
     /// </summary>
     public void manualSelectCollectionItem(int id)
     {
@@ -574,7 +574,7 @@ public class MenuSelector : MonoBehaviour {
         }
 
 
-        SelectCollectionItem(first_item);
+        if (first_item) SelectCollectionItem(first_item);
     }
 
     public void SelectCollectionItem(MenuSelectorItem menu_item)

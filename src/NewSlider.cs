@@ -102,12 +102,11 @@ public class NewSlider : MonoBehaviour {
 
 
 	public void RemoveSelectedItem () {
-		Destroy(slider_items[selected_item_id].gameObject);
-		slider_items.RemoveAt(selected_item_id);
+		RemoveAt(selected_item_id);
 	}
 
 	public void RemoveAt (int i) {
-		if (slider_items.Count > 0 && slider_items.Count>i) {
+		if (i >= 0 && slider_items.Count>i) {
 			Destroy(slider_items[i].gameObject);
 			slider_items.RemoveAt(i);
 

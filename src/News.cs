@@ -166,8 +166,8 @@ public class News : MonoBehaviour {
 		
 		if(www.error == null)
 		{			
-			// Throws on a reply that is not a plain integer; -1 marks a failed download.
-			version = int.Parse(www.text);
+			// -1 marks a failed download or a reply that is not a plain integer.
+			if(!int.TryParse(www.text, out version)) version = -1;
 		}
 		else
 		{

@@ -72,9 +72,8 @@ public class OrderPreview : MonoBehaviour {
 		scale=Mathf.Lerp(scale,scale_target,0.1f);
 		if(scale!=scale_target)
 		{
-			// Snaps to the target once close, because Lerp alone only approaches it. The check is
-			// one-sided, so it also snaps at once whenever the target is below the current scale.
-			if(scale_target-scale<0.01f)
+			// Snaps to the target once close, because Lerp alone only approaches it.
+			if(Mathf.Abs(scale_target-scale)<0.01f)
 			{
 				scale=scale_target;
 			}

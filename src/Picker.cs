@@ -1091,6 +1091,7 @@ public class Picker : MonoBehaviour {
 			}
 		} else {
 			wybrany_material = null;
+			Znaczek = null;
 		}
 	}
 	

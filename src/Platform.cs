@@ -64,7 +64,9 @@ public class Platform : MonoBehaviour
 		{
 			InitLogo();
 		}
-        CalcAspect();
+		// Only a changed screen is worked out again, so an aspect set for a preview stays.
+		if(aspect!=(double)Screen.height/(double)Screen.width)
+			CalcAspect();
 	}
 	
 	void CalcAspect()
@@ -87,8 +89,8 @@ public class Platform : MonoBehaviour
 			else
 			{
 				// Picks whichever neighbour is nearer; ties keep the lower one. 1.55 becomes 1.50,
-				// 1.56 becomes 1.60. Above 1.78 the result stays 1.78.
-				if(list[i]-rest<rest-pickedAspect)
+				// 1.56 becomes 1.60. Below 0.56 it is 0.56, above 1.78 it stays 1.78.
+				if(i==0 || list[i]-rest<rest-pickedAspect)
 				{
 					pickedAspect=list[i];
 				}

@@ -26,6 +26,7 @@ public class PosterMaker : MonoBehaviour {
 		TheCamera.targetTexture = null;
 		
 		byte[] bytes = PNG.IDEncodeToPNG(Tex2D);
+		DestroyImmediate(Tex2D);
 		// FileMode.Create truncates any earlier Poster.png at the same path.
 		FileStream file = new FileStream(SaveGame.GetMasterPath()+"Poster.png", FileMode.Create, FileAccess.Write);
         file.Write(bytes, 0, bytes.Length);

@@ -51,10 +51,12 @@ public class QuestGenerator : MonoBehaviour
 		}
 
 		/// <summary>
-		/// Reads the day through the property getter, which has no save side effect.
+		/// Writes the edited quest, then keeps the day through the property getter, which has no save
+		/// side effect.
 		/// </summary>
 		void OnDestroy ()
 		{
+				SaveQuest ();
 				//Save edited day setting
 				PlayerPrefs.SetInt ("EditedDay", EditedDay);
 		}
@@ -90,6 +92,7 @@ public class QuestGenerator : MonoBehaviour
 						UpdatePotPreview ();
 				} else {
 						loaded_quest = new Quest ();
+						preview = null;
 				}
 	
 		}

@@ -30,6 +30,10 @@ public class QuestsClient : MonoBehaviour {
 		singleton = this;
 		OnQuestDataError += Error;
 	}
+	void OnDestroy()
+	{
+		OnQuestDataError -= Error;
+	}
 	void Start () {
 
 	 }

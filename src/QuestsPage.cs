@@ -74,7 +74,7 @@ public class QuestsPage : MonoBehaviour {
         
         if(SaveGame.QuestActiveCompleted == 1){
             ReplyRamka.SetActive(true);
-            string text = ReplyNegative[SaveGame.QuestReplyLos % (ReplyNegative.Length-1) ];
+            string text = ReplyNegative[SaveGame.QuestReplyLos % ReplyNegative.Length ];
             Reply.textID = text;
             Reply.UpdateLanguage();
             Reply.FormatText( SaveGame.QuestReward.ToString() );
@@ -82,7 +82,7 @@ public class QuestsPage : MonoBehaviour {
         }
         if(SaveGame.QuestActiveCompleted == 2){
             ReplyRamka.SetActive(true);
-            string text = ReplyPositive[SaveGame.QuestReplyLos % (ReplyPositive.Length-1) ];
+            string text = ReplyPositive[SaveGame.QuestReplyLos % ReplyPositive.Length ];
             Reply.textID = text;
             Reply.UpdateLanguage();
             Reply.FormatText( SaveGame.QuestReward.ToString() );
@@ -189,10 +189,12 @@ public class QuestsPage : MonoBehaviour {
     void OnAcceptedCounter ( int value ) {
     	current_accepted_counter = value;
         AcceptedText.text = "<color=#191919>"+value+"</color>";
+        if (current_successful_counter > 0) OnSuccessfulCounter(current_successful_counter);
     }
 
     void OnSuccessfulCounter ( int value ) {
     	current_successful_counter = value;
+    	if (current_accepted_counter == 0) return;
     	int proc = Mathf.RoundToInt((float)current_successful_counter  / (float)current_accepted_counter  * 100f);
     	proc = Mathf.Clamp(proc, 1,100);
         SuccessfulText.text = "<color=#191919>"+proc.ToString()+"</color>";

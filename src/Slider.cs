@@ -17,6 +17,7 @@ public class Slider : MonoBehaviour
 		// x.
 		HidePos = iPT.getLocalPos();
 		ShowPos = HidePos - SpanVec;
+		CurrPos = hide ? HidePos : ShowPos;
 	}
 	
 	void Update () 

@@ -328,8 +328,8 @@ public class StartingPottery : MonoBehaviour {
 					}
 				}
 				// One item fewer than the list is enough here: with 6 tracks, 5 bought ones unlock
-				// it. If every track is bought, count equals Length and this check fails.
-				if(count == Inventory.instance.Kategorie[0].Lista.Length-1)
+				// it, and so do all 6.
+				if(count >= Inventory.instance.Kategorie[0].Lista.Length-1)
 				{
 					GameCenterObject.instance.SubmitAchievement("LCP_M05");
 				}

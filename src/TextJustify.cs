@@ -352,7 +352,7 @@ public class TextJustify : MonoBehaviour
    private void CreateTextMesh()
    {
       meshFilter = GetComponent<MeshFilter>();
-      mesh = new Mesh();
+      if( mesh == null ) mesh = new Mesh();
       
       mesh.Clear();
       

@@ -382,43 +382,43 @@ public class TextManager : MonoBehaviour
 		StreamReader sr;
 		sr = new StreamReader(path + "loc_en.txt");
 		ParseLanguage(sr.ReadToEnd(), LanguageID.English);
-		sr = null;
+		sr.Close();
 		
 		sr = new StreamReader(path + "loc_fr.txt");
 		ParseLanguage(sr.ReadToEnd(), LanguageID.French);
-		sr = null;
+		sr.Close();
 		
 		sr = new StreamReader(path + "loc_de.txt");
 		ParseLanguage (sr.ReadToEnd(), LanguageID.German);
-		sr = null;
+		sr.Close();
 		
 		sr = new StreamReader(path + "loc_es.txt");
 		ParseLanguage(sr.ReadToEnd(), LanguageID.Spanish);
-		sr = null;
+		sr.Close();
 		
 		sr = new StreamReader(path + "loc_it.txt");
 		ParseLanguage(sr.ReadToEnd(), LanguageID.Italian);
-		sr = null;
+		sr.Close();
 		
 		sr = new StreamReader(path + "loc_jp.txt");
 		ParseLanguage(sr.ReadToEnd(), LanguageID.Japanese);
-		sr = null;
+		sr.Close();
 		
 		sr = new StreamReader(path + "loc_cs.txt");
 		ParseLanguage(sr.ReadToEnd(), LanguageID.SimplifiedChinese);
-		sr = null;
+		sr.Close();
 		
 		sr = new StreamReader(path + "loc_pl.txt");
 		ParseLanguage(sr.ReadToEnd(), LanguageID.Polish);
-		sr = null;
+		sr.Close();
 		
 		sr = new StreamReader(path + "loc_ar.txt");
 		ParseLanguage(sr.ReadToEnd(), LanguageID.Arabic);
-		sr = null;
+		sr.Close();
 		
 		sr = new StreamReader(path + "loc_ids.txt");
 		ParseLanguage(sr.ReadToEnd(), LanguageID.LanguageIDs);
-		sr = null;
+		sr.Close();
 	}
 	
 	public void toggle()

@@ -125,6 +125,8 @@ public class ViewerLoader : MonoBehaviour {
 			// Tekstura
 			float wsp = height_control;
 			Materialy m = Inventory.instance.getInventoryItemByID(save.glinka_id);
+			if(m==null)
+                m = Inventory.instance.DefaultGlina;
 			if(m!=null)
 			{
 				int i=0;
@@ -140,8 +142,6 @@ public class ViewerLoader : MonoBehaviour {
 				MeshZFreezowany.renderer.material.SetTextureOffset("_MainTex", new Vector2(0,1-wsp));
 			}
 			MeshZFreezowany.material.SetTexture("_MainTex", BakeCamera.instance.getBakedTexture());
-			if(m==null)
-                m = Inventory.instance.DefaultGlina;
 			for(int i=0;i!=PunktyKontrolne.Length;i++)
 			{
 				// save.Skale must hold at least as many entries as there are control points.
@@ -257,6 +257,7 @@ public class ViewerLoader : MonoBehaviour {
 		else
 		{
 			wybrany_material = null;
+			Znaczek = null;
 		}
 	}
 	

@@ -159,6 +159,10 @@ public class ViewerLoaderWWW : MonoBehaviour
 
 			float tk = height_control;
 			Materialy tmp_glina = Inventory.instance.getInventoryItemByID(save.glinka_id);
+			if (tmp_glina == null)
+			{
+				tmp_glina = Inventory.instance.DefaultGlina;
+			}
 			
 			if (tmp_glina != null)
 			{
@@ -175,13 +179,6 @@ public class ViewerLoaderWWW : MonoBehaviour
 				GlinaMaterial.SetTextureScale("_MainTex", new Vector2(1f, -(1f / tk)));
 			}
 			MeshZFreezowany.material.SetTexture("_MainTex", BakeCamera.instance.getBakedTexture());
-
-			// The default clay is looked up only after the textures are set, so it never affects
-			// them.
-			if (tmp_glina == null)
-			{
-				tmp_glina = Inventory.instance.DefaultGlina;
-			}
 
 			for (int i = 0; i != PunktyKontrolne.Length; i++)
 			{
@@ -298,6 +295,7 @@ public class ViewerLoaderWWW : MonoBehaviour
 		else
 		{
 			wybrany_material = null;
+			Znaczek = null;
 		}
 	}
 

@@ -8,6 +8,7 @@ public class gizmoSphere : MonoBehaviour {
 	
 	void OnDrawGizmos()
 	{
+		Gizmos.color = Color.red;
 		Gizmos.DrawWireSphere(transform.position, 0.05f);
 		Vector3 scale = transform.localScale;
 		if(scale.x>1)
@@ -19,7 +20,6 @@ public class gizmoSphere : MonoBehaviour {
 		{
 			scale.x+=Mathf.Abs(1-scale.x) * 0.4f;
 		}
-		Gizmos.color = Color.red;
 	}
 	
 	

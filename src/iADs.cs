@@ -17,8 +17,7 @@ public class iADs : MonoBehaviour {
 	void Start () {
 		instance = this;
 		visible = false;
-		// Substring throws when the device name is shorter than four characters.
-		if(SystemInfo.deviceName.Substring(0,4) == "iPad")
+		if(SystemInfo.deviceName.StartsWith("iPad"))
 		{
 			allowLandscape = true;
 		}

@@ -202,7 +202,7 @@ static partial class MainScene {
 	}
 
 	// A category whose items (Materialy under the Inventory) have ids from firstId on and these prices.
-	static WzorekCategory Category(GameObject inv, ShopCategory cat, string name, int firstId, params int[] prices) {
+	internal static WzorekCategory Category(GameObject inv, ShopCategory cat, string name, int firstId, params int[] prices) {
 		WzorekCategory c = new WzorekCategory { Kategoria = cat, NazwaKategori = name, Icon = Kit.Blank(), Lista = new Materialy[prices.Length] };
 		for (int i = 0; i < prices.Length; i++) {
 			Materialy m = Kit.Add<Materialy>(Kit.Obj(cat + "_" + i, inv));

@@ -134,7 +134,8 @@ static partial class OtherScenes {
 		clay.TeksturaBurnedName = new string[] { "Glinki_0_burned" };
 		clay.TeksturaBump = new string[] { "bump_0" };
 		Inventory inv = Kit.Add<Inventory>(invGo);
-		inv.Kategorie = new WzorekCategory[] { new WzorekCategory { Kategoria = ShopCategory.Glinki, NazwaKategori = "ID_CAT_CLAY", Lista = new Materialy[] { clay } } };
+		inv.Kategorie = new WzorekCategory[] { new WzorekCategory { Kategoria = ShopCategory.Glinki, NazwaKategori = "ID_CAT_CLAY", Lista = new Materialy[] { clay } },
+			MainScene.Category(invGo, ShopCategory.WzorkiBasic, "ID_CAT_BASIC", 200, 0, 30, 30) }; // the main scene's patterns that a saved pot names
 		inv.DefaultGlina = clay;
 		Materialy[] print = new Materialy[3]; // at id - 1000: the plain pot, then the main scene's two ornaments
 		for (int i = 0; i < print.Length; i++) {

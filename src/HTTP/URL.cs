@@ -12,21 +12,21 @@ namespace HTTP
         private static string safeChars = "-_.~abcdefghijklmnopqrstuvwxyzABCDEFGHIJKLMNOPQRSTUVWXYZ0123456789";
 
         /// <summary>
-        /// Any char not in safeChars becomes '%' plus its char code in uppercase hex, e.g. space
-        /// gives %20. A null value throws.
+        /// Any UTF-8 byte not in safeChars becomes '%' plus its code in uppercase hex, e.g. space
+        /// gives %20 and é %C3%A9. A null value throws.
         /// </summary>
         public static string Encode(string value)
         {
             var builder = new StringBuilder();
-            foreach (var c in value)
+            foreach (var b in Encoding.UTF8.GetBytes(value.ToCharArray()))
             {
-                if (safeChars.IndexOf(c) != -1) 
+                if (safeChars.IndexOf((char)b) != -1) 
                 {
-                    builder.Append(c);
+                    builder.Append((char)b);
                 }
                 else
                 {
-                    builder.Append('%' + String.Format("{0:X2}", (int)c));
+                    builder.Append('%' + String.Format("{0:X2}", b));
                 }
             }
             return builder.ToString();

@@ -16,8 +16,71 @@ public class GameRulesTests {
 
 	[Fact]
 	public void UrlEncodeKeepsSafeCharsAndEscapesTheRest() {
-		Assert.Equal("a%20b%26c%3Dd%2F~-_.Z9%E9", HTTP.URL.Encode("a b&c=d/~-_.Z9é"));
+		Assert.Equal("a%20b%26c%3Dd%2F~-_.Z9%C3%A9%E4%B8%AD", HTTP.URL.Encode("a b&c=d/~-_.Z9é中"));
 		Assert.Throws<NullReferenceException>(() => HTTP.URL.Encode(null));
+	}
+
+	// Platform picks the listed aspect nearest the screen's, which IPadTransform keeps a layout for.
+	[Fact]
+	public void AspectIsAListedOneAndIPadTransformSavesTheLayoutOfEach() {
+		TestKit.Start();
+		EngineHost.SetScreen(2400, 1080, 160);
+		new GameObject("Platform").AddComponent<Platform>();
+		Assert.Equal(0.56, Platform.PickedAspect);
+		EngineHost.SetScreen(720, 480, 160);
+		GameObject go = new GameObject("Layout");
+		go.SetActive(false);
+		IPadTransform t = go.AddComponent<IPadTransform>();
+		foreach (var f in typeof(IPadTransform).GetFields())
+			if (f.FieldType == typeof(IPadTransform.Data)) f.SetValue(t, new IPadTransform.Data());
+		go.SetActive(true);
+		TestKit.Play("wait 0.1");
+		Assert.Equal(0.67, Platform.PickedAspect);
+		go.transform.localPosition = new Vector3(3, 2, 1);
+		t.Save();
+		Assert.Equal(new Vector3(3, 2, 1), t.Aspect_0_67.origPosition);
+	}
+
+	[Fact]
+	public void AutoResolutionScalesTheOffsetFromRootByScreenWidthAndItsStretch() {
+		TestKit.Start();
+		EngineHost.SetScreen(512, 384, 160);
+		GameObject go = new GameObject("Icon");
+		go.SetActive(false);
+		go.transform.position = new Vector3(3, 1, 0);
+		AutoResolutionGUI a = go.AddComponent<AutoResolutionGUI>();
+		a.Root = new GameObject("Root").transform;
+		a.Root.position = new Vector3(1, 0, 0);
+		go.SetActive(true);
+		TestKit.Play("wait 0.1");
+		Assert.Equal(2f, go.transform.position.x, 4);
+		a.StrechX = 3;
+		TestKit.Play("wait 0.1");
+		Assert.Equal(4f, go.transform.position.x, 4);
+	}
+
+	[Fact]
+	public void Input3ReportsAPressOnItsFrameAndTheHoldAfter() {
+		TestKit.Start();
+		new GameObject("Input3").AddComponent<Input3>();
+		TestKit.Play("mouse 10 10", "down");
+		Assert.True(Input3.ButtonDown(0));
+		TestKit.Play("wait 0.1");
+		Assert.True(Input3.Button(0));
+		TestKit.Play("up");
+		Assert.True(Input3.ButtonUp(0));
+	}
+
+	[Fact]
+	public void NewSliderRemovingTheSelectedItemTwiceRemovesItOnce() {
+		TestKit.Start();
+		NewSlider s = new GameObject("Slider").AddComponent<NewSlider>();
+		s.SliderParent = new GameObject("Items").transform;
+		s.AppendItem(new GameObject("Banner").transform);
+		s.RemoveSelectedItem();
+		s.RemoveSelectedItem();
+		TestKit.Play("wait 0.1");
+		Assert.Equal(0, s.SliderParent.childCount);
 	}
 
 	[Fact]

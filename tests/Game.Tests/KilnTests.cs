@@ -114,6 +114,8 @@ public class KilnTests {
 	static string Gallery(params (string key, int value)[] prefs) {
 		DzbanekSave pot = new DzbanekSave { height = 0.4f, ornament_id = 1002 };
 		for (int i = 0; i < 8; i++) pot.Skale[i] = new Vector3(1.2f, 1, 1.2f);
+		pot.save_wzorkow[0].material_id = 200;
+		pot.save_wzorkow[1].material_id = 999; // a pattern that the inventory no longer has
 		string dir = TestKit.Start();
 		SaveGame.SetObject("Dzban0", pot);
 		PlayerPrefs.SetString("Gallery Dzban", PlayerPrefs.GetString("Dzban0"));
@@ -128,12 +130,14 @@ public class KilnTests {
 	public void FromTheCollectionTheAlbumPhotoGoesToTheDeviceAndExitReturns() {
 		string dir = Gallery(("TutorialState", 4));
 		Assert.Equal("GalleryTest", EngineHost.LoadedLevel);
+		Assert.False(TestKit.Logged("Exception"));
 		Assert.Same(Inventory.instance.getInventoryItemByID(1002).GetComponent<Materialy_Ornament>().Mesh, Object.FindObjectOfType<LoaderGalerii>().MeshFilterDzbanka.sharedMesh);
 		Assert.False(GameObject.Find("ChangeBackground")); // no themes purchase
 		Assert.False(GameObject.Find("Hand"));
 		TestKit.Play("tap TakePhoto2", "wait 1.5"); // the flash ends in the collection
 		Assert.True(File.Exists(Path.Combine(dir, "Album", "Pottery 1.png")));
 		Assert.Equal(2, PlayerPrefs.GetInt("PictureName"));
+		Assert.Null(RenderTexture.active); // the photo's render target let go
 		Assert.Equal(MenuState.Collection, GameMenu.instance.menu_state);
 		TestKit.Play("tap Gallery", "wait 3", "tap ExitGallery", "wait 1.5");
 		Assert.Equal(MenuState.Collection, GameMenu.instance.menu_state);

@@ -58,6 +58,24 @@ public class OnlineTests {
 		});
 	}
 
+	// Sent where no server answers: the page tells of the failure, and nothing counts as shared or gets posted.
+	[Fact]
+	public void AFailedSendIsNeitherCountedNorPosted() {
+		TestKit.Start();
+		GameServer.Server srv = GameServer.Server.Start(0, Path.Combine(EngineHost.DataPath, "server"));
+		srv.Stop();
+		Environment.SetEnvironmentVariable("GAME_SERVER", srv.Url);
+		try {
+			StartInCollection();
+			TestKit.Play("tap Comunity", "wait 1.5");
+			int shared = SaveGame.PublishedDzbaneksNo;
+			TestKit.Play("tap Yes", "wait 1.5");
+			Assert.True(((ComunitySendSuccessPage)UnityEngine.Object.FindObjectOfType(typeof(ComunitySendSuccessPage))).FailedText.activeSelf);
+			Assert.Equal(shared, SaveGame.PublishedDzbaneksNo);
+			Assert.False(TestKit.Logged("feed dialog"));
+		} finally { Environment.SetEnvironmentVariable("GAME_SERVER", null); }
+	}
+
 	[Fact]
 	public void FacebookFeedPostsOnlyTheWallPicture() {
 		WithServer(server => {

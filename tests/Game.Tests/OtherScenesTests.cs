@@ -98,7 +98,10 @@ public class OtherScenesTests {
 
 	[Fact]
 	public void ViewerRebuildsThePotThatTheServerHoldsWithItsOrnament() {
-		string xml = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", "Other", "pot.xml")).Replace(">0.8<", ">0.5<").Replace(">1000<", ">1002<");
+		// A pattern stripe, then one whose pattern the inventory no longer has.
+		string stripes = string.Concat(Enumerable.Range(0, 32).Select(i => "<PasekWzorkow><material_id>" + (i == 0 ? 200 : i == 1 ? 999 : -1) + "</material_id></PasekWzorkow>"));
+		string xml = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", "Other", "pot.xml")).Replace(">0.8<", ">0.5<").Replace(">1000<", ">1002<")
+			.Replace("</DzbanekSave>", "<save_wzorkow>" + stripes + "</save_wzorkow></DzbanekSave>");
 		WithServer("Viewer", f => TestKit.Play("wait 1"), xml);
 		Assert.True(TestKit.Logged("ExternalCall: SayHello"));
 		Assert.False(TestKit.Logged("Exception"));
@@ -118,9 +121,10 @@ public class OtherScenesTests {
 		Assert.Equal("Witaj", q.Messages[(int)LanguageID.Polish]);
 		Assert.Equal("English", q.Messages[(int)LanguageID.English]);
 		Assert.True(File.Exists(Path.Combine(dir, "Questy", "Quest_002.xml")));
-		TestKit.Play("gui +", "quit"); // the day is kept as the tool is destroyed on quit
+		TestKit.Play("gui +", "type Dzien", "quit"); // the day and its quest are kept as the tool is destroyed on quit
 		GameHost.Setup(dir);
 		Assert.Equal(2, PlayerPrefs.GetInt("EditedDay"));
+		Assert.Contains("Dzien", File.ReadAllText(Path.Combine(dir, "Questy", "Quest_002.xml")));
 	}
 
 	[Fact]
