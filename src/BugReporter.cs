@@ -18,7 +18,7 @@ public class BugReporter : MonoBehaviour
 			XmlSerializer xmlSerializer = new XmlSerializer(raport.GetType());
 			using (MemoryStream memoryStream = new MemoryStream()) {
 				xmlSerializer.Serialize(memoryStream, raport);
-				// The serializer writes UTF-8 behind a byte-order mark, which the string leaves out.
+				// The serializer writes UTF-8; a byte-order mark before it is left out of the string.
 				profileXmlStr = Encoding.UTF8.GetString(memoryStream.ToArray()).TrimStart('\uFEFF');
 			}
 		}
