@@ -221,6 +221,7 @@ public class ThemeControl : MonoBehaviour {
 			fade_out = false;
 			current_theme = target_theme;
 		}else{
+			fade_in = false;
 			operation_start_time = Time.time;
 			light_1 = Light1.color;
 			light_2 = Light2.color;

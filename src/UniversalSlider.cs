@@ -122,7 +122,7 @@ public class UniversalSlider : MonoBehaviour {
 					pos.y = Mathf.Lerp(pos.y,  minY, 0.1f);
 				}
 				
-				pos.y += velocityD;
+				velocityD = 0.0f;
 				
 				velocity = 0.0f;
 			}
