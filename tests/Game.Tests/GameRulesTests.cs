@@ -25,18 +25,13 @@ public class GameRulesTests {
 	public void AspectIsAListedOneAndIPadTransformSavesTheLayoutOfEach() {
 		TestKit.Start();
 		EngineHost.SetScreen(2400, 1080, 160);
-		new GameObject("Platform").AddComponent<Platform>();
+		GameHost.Start("Pottery");
 		Assert.Equal(0.56, Platform.PickedAspect);
 		EngineHost.SetScreen(720, 480, 160);
-		GameObject go = new GameObject("Layout");
-		go.SetActive(false);
-		IPadTransform t = go.AddComponent<IPadTransform>();
-		foreach (var f in typeof(IPadTransform).GetFields())
-			if (f.FieldType == typeof(IPadTransform.Data)) f.SetValue(t, new IPadTransform.Data());
-		go.SetActive(true);
 		TestKit.Play("wait 0.1");
 		Assert.Equal(0.67, Platform.PickedAspect);
-		go.transform.localPosition = new Vector3(3, 2, 1);
+		IPadTransform t = UnityEngine.Object.FindObjectOfType<IPadTransform>();
+		t.transform.localPosition = new Vector3(3, 2, 1);
 		t.Save();
 		Assert.Equal(new Vector3(3, 2, 1), t.Aspect_0_67.origPosition);
 	}

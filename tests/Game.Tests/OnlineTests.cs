@@ -4,10 +4,12 @@ using UnityEngine;
 using Xunit;
 
 public class OnlineTests {
-	// A fresh game with the stand-in server (its folder returned) and GAME_SERVER pointing at it.
-	static void WithServer(Action<string> body) {
+	// A fresh game with the stand-in server (its folder returned) and GAME_SERVER pointing at it; not answering, an
+	// address where no server answers.
+	static void WithServer(Action<string> body, bool answering = true) {
 		string server = Path.Combine(TestKit.Start(), "server");
 		GameServer.Server srv = GameServer.Server.Start(0, server);
+		if (!answering) srv.Stop();
 		Environment.SetEnvironmentVariable("GAME_SERVER", srv.Url);
 		try { body(server); }
 		finally {
@@ -61,11 +63,7 @@ public class OnlineTests {
 	// Sent where no server answers: the page tells of the failure, and nothing counts as shared or gets posted.
 	[Fact]
 	public void AFailedSendIsNeitherCountedNorPosted() {
-		TestKit.Start();
-		GameServer.Server srv = GameServer.Server.Start(0, Path.Combine(EngineHost.DataPath, "server"));
-		srv.Stop();
-		Environment.SetEnvironmentVariable("GAME_SERVER", srv.Url);
-		try {
+		WithServer(server => {
 			StartInCollection();
 			TestKit.Play("tap Comunity", "wait 1.5");
 			int shared = SaveGame.PublishedDzbaneksNo;
@@ -73,7 +71,7 @@ public class OnlineTests {
 			Assert.True(((ComunitySendSuccessPage)UnityEngine.Object.FindObjectOfType(typeof(ComunitySendSuccessPage))).FailedText.activeSelf);
 			Assert.Equal(shared, SaveGame.PublishedDzbaneksNo);
 			Assert.False(TestKit.Logged("feed dialog"));
-		} finally { Environment.SetEnvironmentVariable("GAME_SERVER", null); }
+		}, answering: false);
 	}
 
 	[Fact]
