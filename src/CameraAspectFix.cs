@@ -18,7 +18,7 @@ public class CameraAspectFix : MonoBehaviour
 
     void EvResolutionChanged()
     {
-        Camera myCamera = (Camera)GetComponent<Camera>();
+        Camera myCamera = GetComponent<Camera>();
 
         if (myCamera != null)
         {

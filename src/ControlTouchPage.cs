@@ -52,12 +52,12 @@ public class ControlTouchPage : MonoBehaviour
 		
 			// The shown amount eases toward the real balance, covering 20% of the gap on each
 			// refresh.
-			kapucha = Mathf.Lerp(kapucha,(float)SaveGame.getKapucha(),0.2f );
+			kapucha = Mathf.Lerp(kapucha,SaveGame.getKapucha(),0.2f );
 
 			// Within 1 unit it snaps to the exact value so the lerp doesn't creep forever.
-			if(Mathf.Abs(kapucha - (float) SaveGame.getKapucha())<1.0f)
+			if(Mathf.Abs(kapucha - SaveGame.getKapucha())<1.0f)
 			{
-				kapucha = (float) SaveGame.getKapucha();
+				kapucha = SaveGame.getKapucha();
 			}
 			
 			Money.text = string.Format(orginal_money_text, (int) kapucha);

@@ -94,9 +94,7 @@ public class Facebook : MonoBehaviour
 	
 	public int GetStatus()
 	{
-		int status = PlayerPrefs.GetInt("FBError", 1);
-		
-		return status;
+		return PlayerPrefs.GetInt("FBError", 1);
 	}
 	
 	public void PostWall()

@@ -35,7 +35,7 @@ public class FrameRateManager : MonoBehaviour
 		float timeNow = Time.realtimeSinceStartup; 
 		if( timeNow > lastInterval + updateInterval ){ 
 			// Example: 30 frames over 0.5 s gives fps 60.
-			fps = (float)( frames / (timeNow - lastInterval) ); 
+			fps = frames / (timeNow - lastInterval); 
 	
 			frames = 0; 
 			lastInterval = timeNow; 

@@ -259,21 +259,21 @@ public class MenuSelector : MonoBehaviour {
             if(totalItemsWidthLoc <= ScreenWidth)
             {
                 velocity = 0;
-                selector_x_target = Mathf.Lerp(selector_x_target, (float)(0), 0.1f);
+                selector_x_target = Mathf.Lerp(selector_x_target, 0, 0.1f);
             } 
             else if(selector_x_target >= 0)
             {  
                 velocity = 0;
 
                 // jeżeli przesunęliśmy wszystko na sam początek
-                selector_x_target = Mathf.Lerp(selector_x_target, (float)(0), 0.1f);
+                selector_x_target = Mathf.Lerp(selector_x_target, 0, 0.1f);
              }
             else if (selector_x_target + totalItemsWidthLoc < panelWidth)
             {   
                 velocity = 0;
 
                 // Right end reached: pulls back so the last item sits at the panel's right edge.
-                selector_x_target = Mathf.Lerp(selector_x_target, (float)(panelWidth - totalItemsWidthLoc), 0.1f);
+                selector_x_target = Mathf.Lerp(selector_x_target, panelWidth - totalItemsWidthLoc, 0.1f);
             }
             else
             {

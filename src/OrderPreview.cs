@@ -81,7 +81,7 @@ public class OrderPreview : MonoBehaviour {
 		}
 		// Maps the photo scale onto the send button offset: at smallScale 2.0 this is 0, and at
 		// bigScale 2.5 it is (0.5/0.5)*0.5 = 0.5.
-		float scale_poz = ((scale-2)/(bigScale-smallScale))*0.5f;
+		float scale_poz = ((scale-smallScale)/(bigScale-smallScale))*0.5f;
 		SendButton.transform.localPosition = new Vector3(0.33f+0.2f*scale_poz ,1.6f+0.3f*scale_poz,0);
 		// Sets the vertical drag limits of the frame for the menu being entered, so movePhotoFrame
 		// clamps against the screen it will end up on.

@@ -74,16 +74,14 @@ public class QuestsPage : MonoBehaviour {
         
         if(SaveGame.QuestActiveCompleted == 1){
             ReplyRamka.SetActive(true);
-            string text = ReplyNegative[SaveGame.QuestReplyLos % ReplyNegative.Length ];
-            Reply.textID = text;
+            Reply.textID = ReplyNegative[SaveGame.QuestReplyLos % ReplyNegative.Length ];
             Reply.UpdateLanguage();
             Reply.FormatText( SaveGame.QuestReward.ToString() );
             SaveGame.QuestNewReply = 0;
         }
         if(SaveGame.QuestActiveCompleted == 2){
             ReplyRamka.SetActive(true);
-            string text = ReplyPositive[SaveGame.QuestReplyLos % ReplyPositive.Length ];
-            Reply.textID = text;
+            Reply.textID = ReplyPositive[SaveGame.QuestReplyLos % ReplyPositive.Length ];
             Reply.UpdateLanguage();
             Reply.FormatText( SaveGame.QuestReward.ToString() );
             SaveGame.QuestNewReply = 0;

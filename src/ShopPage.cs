@@ -49,7 +49,7 @@ public class ShopPage : MonoBehaviour {
 			
 			// Coin display counts toward the real value by 20% per refresh and snaps once within
 			// 1, so it never hangs just short of it.
-			kapucha = Mathf.Lerp(kapucha, (float)SaveGame.getKapucha(), 0.2f);
+			kapucha = Mathf.Lerp(kapucha, SaveGame.getKapucha(), 0.2f);
 			if(Mathf.Abs(kapucha - SaveGame.getKapucha()) < 1.0f)
 			{
 				kapucha = SaveGame.getKapucha();

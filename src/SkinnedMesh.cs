@@ -310,9 +310,7 @@ public class SkinnedMesh : MonoBehaviour {
 						{
 							if(indeksy.Count>0)
 							{
-								int count = indeksy.Count;
-								
-								average /= count;
+								average /= indeksy.Count;
 								for(int j=0;j!=indeksy.Count;j++)
 								{
 									normals_calculations[ indeksy[j] ] = average;
@@ -403,9 +401,7 @@ public class SkinnedMesh : MonoBehaviour {
 				{
 					if(indeksy.Count>0)
 					{
-						int count = indeksy.Count;
-						
-						average /= count;
+						average /= indeksy.Count;
 						for(int j=0; j!=indeksy.Count; j++)
 						{
 							normals[ indeksy[j] ] = average;

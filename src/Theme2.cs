@@ -86,11 +86,10 @@ public class Theme2 : MonoBehaviour {
 	Texture2D LoadResource(string name)
 	{			 
 			
-		 Texture2D tex2 = (Texture2D)Resources.Load( "_photothemes/" + name);
+		 return (Texture2D)Resources.Load( "_photothemes/" + name);
 		 
 		 
 		 
-		 return tex2;
 	
 	}
 	
