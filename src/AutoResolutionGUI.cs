@@ -36,14 +36,14 @@ public class AutoResolutionGUI : MonoBehaviour {
 	
 		
 	private  void  UpdatePos ( ){	
-		Vector3 tmp = (orginal_position - Root.position);
+		Vector3 offset = (orginal_position - Root.position);
 		// Ratio of screen width to 1024, e.g. 768 px wide gives 0.75, times the set stretch.
 		float strech = StrechX * (float)Screen.width / 1024f;
-		tmp.x *=  strech;
+		offset.x *=  strech;
 		
-		this.transform.position = tmp+Root.position;
+		this.transform.position = offset+Root.position;
 		
-		Vector3 tmp2 = 
+		Vector3 scaled = 
 			new Vector3(orginal_scale.x * strech , orginal_scale.y * strech, orginal_scale.z * strech);
 		
 

@@ -254,13 +254,13 @@ public class Email : MonoBehaviour
 	
 	public string getOdpowiedz()
 	{
-		string odpowiedzEN = textManager.GetStringByID(TrescID+"_POS");
-		return Parser(odpowiedzEN,false);
+		string odpowiedz = textManager.GetStringByID(TrescID+"_POS");
+		return Parser(odpowiedz,false);
 	}
 	public string getOdpowiedzNegatywna()
 	{
-		string odpowiedzEN = textManager.GetStringByID(TrescID+"_NEG");
-		return Parser(odpowiedzEN,false);
+		string odpowiedz = textManager.GetStringByID(TrescID+"_NEG");
+		return Parser(odpowiedz,false);
 	}
 	
 	[HideInInspector]

@@ -100,10 +100,10 @@ public class GalleryCameraControl : MonoBehaviour
 		distance = Mathf.Lerp(distance, distance_target , 0.1f);
 		
 		
-		Vector3 Mine = TheCamera.transform.localPosition;
+		Vector3 camera_pos = TheCamera.transform.localPosition;
 		
-		Mine.z = distance;
+		camera_pos.z = distance;
 		
-		TheCamera.transform.localPosition = Mine;
+		TheCamera.transform.localPosition = camera_pos;
 	}
 }

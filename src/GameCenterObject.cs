@@ -119,12 +119,12 @@ public class GameCenterObject : MonoBehaviour {
 	/// </summary>
 	public string parseGetName(string text){
 		
-		string labelsum = string.Empty;
-		labelsum = parseGetFirstLabel(text);
+		string first_label = string.Empty;
+		first_label = parseGetFirstLabel(text);
 		
 		string res = string.Empty;
 		
-		for(int i = 0; i<labelsum.Length; i++)
+		for(int i = 0; i<first_label.Length; i++)
 		{
 			if(text[i] == ' ')
 			{
@@ -141,18 +141,18 @@ public class GameCenterObject : MonoBehaviour {
 	/// space gives 0. Non-digit characters make int.Parse throw.
 	/// </summary>
 	public int parseGetValue(string text){
-		string labelsum = string.Empty;
-		labelsum = parseGetFirstLabel(text);
+		string first_label = string.Empty;
+		first_label = parseGetFirstLabel(text);
 		
 		string res = string.Empty;
 		bool copy = false;
-		for(int i = 0; i<labelsum.Length; i++)
+		for(int i = 0; i<first_label.Length; i++)
 		{
 			if(copy)
 			{
-				res += labelsum[i].ToString();
+				res += first_label[i].ToString();
 			}
-			if(labelsum[i] == ' ')
+			if(first_label[i] == ' ')
 			{
 				copy = true;
 			}

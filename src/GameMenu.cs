@@ -604,8 +604,8 @@ public class GameMenu : MonoBehaviour {
 		if (button_id == Buttons.SellDone){
 			Sounds.instance.Sold.Play();
 			Sell sell_scen = (Sell)SellPage.GetComponent(typeof(Sell));
-			AudioSource helpbox_audio = (AudioSource)sell_scen.SoldText.GetComponent(typeof(AudioSource));
-			helpbox_audio.Stop();
+			AudioSource sold_audio = (AudioSource)sell_scen.SoldText.GetComponent(typeof(AudioSource));
+			sold_audio.Stop();
 			// Once the last pot is sold the collection is empty, so the game goes back to the main
 			// menu instead.
 			if (SaveGame.instance.getSavedDzbaneksNo() == 0) {

@@ -57,42 +57,42 @@ public class IconGlue : MonoBehaviour {
         float y_max = Screen.height;
         if (Vertical == eLepyVertical.Gora)
         {
-            Vector3 V1end = GUICamera.WorldToScreenPoint(renderer.bounds.max);
+            Vector3 corner = GUICamera.WorldToScreenPoint(renderer.bounds.max);
             // The edge is fixed in screen space and turned back to world space at the same depth;
             // the x passed here does not matter, since only y is used.
-            Vector3 topRight = GUICamera.ScreenToWorldPoint(new Vector3(V1end.y, y_max, V1end.z));
+            Vector3 edge = GUICamera.ScreenToWorldPoint(new Vector3(corner.y, y_max, corner.z));
 
             Vector3 pos = transform.position;
             // The shift is by the gap between the bounds edge and the screen edge, so the bounds
             // edge ends up on the screen border.
-            pos.y += topRight.y - renderer.bounds.max.y;
+            pos.y += edge.y - renderer.bounds.max.y;
             transform.position = pos;
         }
         if (Vertical == eLepyVertical.Dol)
         {
-            Vector3 V1end = GUICamera.WorldToScreenPoint(renderer.bounds.min);
-            Vector3 topRight = GUICamera.ScreenToWorldPoint(new Vector3(V1end.y, y_min, V1end.z));
+            Vector3 corner = GUICamera.WorldToScreenPoint(renderer.bounds.min);
+            Vector3 edge = GUICamera.ScreenToWorldPoint(new Vector3(corner.y, y_min, corner.z));
 
             Vector3 pos = transform.position;
-            pos.y += topRight.y - renderer.bounds.min.y;
+            pos.y += edge.y - renderer.bounds.min.y;
             transform.position = pos;
         }
         if (Horizontal == eLepyHorizontal.Prawo)
         {
-            Vector3 V1end = GUICamera.WorldToScreenPoint(renderer.bounds.max);
-            Vector3 topRight = GUICamera.ScreenToWorldPoint(new Vector3(x_max, V1end.y, V1end.z));
+            Vector3 corner = GUICamera.WorldToScreenPoint(renderer.bounds.max);
+            Vector3 edge = GUICamera.ScreenToWorldPoint(new Vector3(x_max, corner.y, corner.z));
 
             Vector3 pos = transform.position;
-            pos.x += topRight.x - renderer.bounds.max.x;
+            pos.x += edge.x - renderer.bounds.max.x;
             transform.position = pos;
         }
         if (Horizontal == eLepyHorizontal.Lewo)
         {
-            Vector3 V1end = GUICamera.WorldToScreenPoint(renderer.bounds.min);
-            Vector3 topRight = GUICamera.ScreenToWorldPoint(new Vector3(x_min, V1end.y, V1end.z));
+            Vector3 corner = GUICamera.WorldToScreenPoint(renderer.bounds.min);
+            Vector3 edge = GUICamera.ScreenToWorldPoint(new Vector3(x_min, corner.y, corner.z));
 
             Vector3 pos = transform.position;
-            pos.x += topRight.x - renderer.bounds.min.x;
+            pos.x += edge.x - renderer.bounds.min.x;
             transform.position = pos;
         }
         transform.position += Offset;

@@ -63,11 +63,11 @@ public class IconGlueMaster : MonoBehaviour {
 			}else GUICamera.orthographicSize = PortraitSize - REDUCTION;
 
 			
-			IconGlue[] 	grants 		= gameObject.GetComponentsInChildren<IconGlue>(true);
+			IconGlue[] 	glues 		= gameObject.GetComponentsInChildren<IconGlue>(true);
 			
-			for(int i=0; i!=grants.Length; i++)
+			for(int i=0; i!=glues.Length; i++)
 			{
-				grants[i].UpdateLepy(GUICamera);
+				glues[i].UpdateLepy(GUICamera);
 			}
 			updated_width 	= Screen.width;
 			updated_height 	= Screen.height;
@@ -86,10 +86,10 @@ public class IconGlueMaster : MonoBehaviour {
 	
 	void ManualInit ()
 	{
-		IconGlue[] 	grants 		= gameObject.GetComponentsInChildren<IconGlue>(true);
-		for(int i=0; i!=grants.Length; i++)
+		IconGlue[] 	glues 		= gameObject.GetComponentsInChildren<IconGlue>(true);
+		for(int i=0; i!=glues.Length; i++)
 		{
-			grants[i].ManualInit();
+			glues[i].ManualInit();
 		}
 	}
 

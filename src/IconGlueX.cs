@@ -38,29 +38,29 @@ public class IconGlueX : MonoBehaviour {
 
 			if(Vertical == eLepyVertical.Gora)//gora
 			{
-				Vector3 iconWorldPos = GUICamera.WorldToScreenPoint(IconRenderer.bounds.max);
+				Vector3 iconScreenPos = GUICamera.WorldToScreenPoint(IconRenderer.bounds.max);
 				// The screen point's x is taken from the icon's screen y; only the resulting world
 				// y is used.
-				Vector3 glueWorldPos = GUICamera.ScreenToWorldPoint(new Vector3(iconWorldPos.y, TopSide, iconWorldPos.z));
+				Vector3 glueWorldPos = GUICamera.ScreenToWorldPoint(new Vector3(iconScreenPos.y, TopSide, iconScreenPos.z));
 				NewPos.y += glueWorldPos.y - IconRenderer.bounds.max.y;
 			}
 			if(Vertical == eLepyVertical.Dol)//dol
 			{
-				Vector3 iconWorldPos = GUICamera.WorldToScreenPoint(IconRenderer.bounds.min);
-				Vector3 glueWorldPos = GUICamera.ScreenToWorldPoint(new Vector3(iconWorldPos.y, BottomSide, iconWorldPos.z));
+				Vector3 iconScreenPos = GUICamera.WorldToScreenPoint(IconRenderer.bounds.min);
+				Vector3 glueWorldPos = GUICamera.ScreenToWorldPoint(new Vector3(iconScreenPos.y, BottomSide, iconScreenPos.z));
 				NewPos.y += glueWorldPos.y - IconRenderer.bounds.min.y;
 			}
 			
 			if(Horizontal == eLepyHorizontal.Prawo)//prawo
 			{
-				Vector3 iconWorldPos = GUICamera.WorldToScreenPoint(IconRenderer.bounds.max);
-				Vector3 glueWorldPos = GUICamera.ScreenToWorldPoint(new Vector3(RightSide, iconWorldPos.y, iconWorldPos.z));
+				Vector3 iconScreenPos = GUICamera.WorldToScreenPoint(IconRenderer.bounds.max);
+				Vector3 glueWorldPos = GUICamera.ScreenToWorldPoint(new Vector3(RightSide, iconScreenPos.y, iconScreenPos.z));
 				NewPos.x += glueWorldPos.x - IconRenderer.bounds.max.x;
 			}
 			if(Horizontal == eLepyHorizontal.Lewo)//lewo
 			{
-				Vector3 iconWorldPos = GUICamera.WorldToScreenPoint(IconRenderer.bounds.min);
-				Vector3 glueWorldPos = GUICamera.ScreenToWorldPoint(new Vector3(LeftSide, iconWorldPos.y, iconWorldPos.z));
+				Vector3 iconScreenPos = GUICamera.WorldToScreenPoint(IconRenderer.bounds.min);
+				Vector3 glueWorldPos = GUICamera.ScreenToWorldPoint(new Vector3(LeftSide, iconScreenPos.y, iconScreenPos.z));
 				NewPos.x += glueWorldPos.x - IconRenderer.bounds.min.x;
 			}
 			

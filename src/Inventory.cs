@@ -146,7 +146,7 @@ public class Inventory : MonoBehaviour {
 		{
 			ShopSelektorItemsow.ClearSelector();
 			// Zero stands for nothing chosen and is turned into category 18 before the cast.
-			if(SaveGame.SelectedBrushCategory==0){SaveGame.SelectedBrushCategory= 18;}
+			if(SaveGame.SelectedBrushCategory==0){SaveGame.SelectedBrushCategory= (int)ShopCategory.All;}
 			
 			
 			ShopCategory cat = (ShopCategory)SaveGame.SelectedBrushCategory;
@@ -320,9 +320,9 @@ public class Inventory : MonoBehaviour {
 		return item_for_buy;
 	}
 	
-	public void SetCollectionItem(MenuSelectorItem buyme)
+	public void SetCollectionItem(MenuSelectorItem item)
 	{
-		item_in_collection = buyme;
+		item_in_collection = item;
 	}
 	public MenuSelectorItem getCollectionItem()
 	{

@@ -159,7 +159,7 @@ public class LoaderGalerii : MonoBehaviour {
 				}
 				
 				
-				((Renderer)MeshZFreezowany).material.SetTexture("_MainTex",BakeCamera.instance.getBakedTexture());
+				MeshZFreezowany.material.SetTexture("_MainTex",BakeCamera.instance.getBakedTexture());
 				
 				for(int zz=0;zz!=PunktyKontrolne.Length;zz++){
 					PunktyKontrolne[zz].localScale = save.Skale[zz];
@@ -248,18 +248,18 @@ public class LoaderGalerii : MonoBehaviour {
 	/// </summary>
 	private void PasteTexturePasek(int pos_y,int pasek_y)
 	{
-		float pos_x = 0;
+		float pos_v = 0;
 		
 		float pas_height = 1.0f/(float)(wybrany_material.Height);
 	
 		
-			pos_x += pas_height*(float)pasek_y;
+			pos_v += pas_height*(float)pasek_y;
 		
 
 		if(pos_y>=0 && pos_y<= 31){
 			
 			Stripes[pos_y].material.SetTexture("_MainTex", Znaczek);
-			Stripes[pos_y].material.SetTextureOffset("_MainTex", new Vector2(0, 1-pos_x));
+			Stripes[pos_y].material.SetTextureOffset("_MainTex", new Vector2(0, 1-pos_v));
 			Stripes[pos_y].material.SetTextureScale("_MainTex", new Vector2(wybrany_material.TilingX,-pas_height));
 		}
 		

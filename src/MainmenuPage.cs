@@ -28,7 +28,7 @@ public class MainmenuPage : MonoBehaviour {
     /// <summary>
     /// Frame counter so the button visibility checks run only on every third frame.
     /// </summary>
-    private int nthator=0;
+    private int frame_counter=0;
     private FastGUITextureC new_email;
     public FastGUITextureC collection_full;
     bool is_new_mail;
@@ -38,7 +38,7 @@ public class MainmenuPage : MonoBehaviour {
         new_email = NewMail.GetComponent(typeof(FastGUITextureC)) as FastGUITextureC;
         collection_full = CollectionButton.GetComponent(typeof(FastGUITextureC)) as FastGUITextureC;
         is_new_mail = false;
-        nthator = 0;
+        frame_counter = 0;
         // Always hidden at start; nothing shown here turns it back on.
         ExitButton.SetActiveRecursively(false);
 
@@ -68,12 +68,12 @@ public class MainmenuPage : MonoBehaviour {
             // once the collection has room again.
             collection_full.UpdateColors(1.0f);
         }
-        nthator++;
+        frame_counter++;
         // Everything in this block polls SaveGame; throttling to every third frame keeps the
         // per-frame cost down.
-        if (nthator >= 3)
+        if (frame_counter >= 3)
         {
-            nthator = 0;
+            frame_counter = 0;
             if (SaveGame.instance.getSavedDzbaneksNo() > 0)
             {
                 CollectionButton.SetActiveRecursively(true);

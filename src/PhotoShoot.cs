@@ -20,9 +20,9 @@ public class PhotoShoot : MonoBehaviour {
 		{
 			SaveGame.instance.SaveDzbanek();                                                                                                                                      
 			// Saving assigns the next ID, so this pot's ID is one below the counter.
-			int a =  SaveGame.getSaveID()-1;
-			PlayerPrefs.SetString("Gallery Dzban",PlayerPrefs.GetString("Dzban"+a));
-			PlayerPrefs.SetInt("Gallery Dzban ID",a);
+			int save_id =  SaveGame.getSaveID()-1;
+			PlayerPrefs.SetString("Gallery Dzban",PlayerPrefs.GetString("Dzban"+save_id));
+			PlayerPrefs.SetInt("Gallery Dzban ID",save_id);
 			PlayerPrefs.SetInt("Gallery Mode",0);
 			if(Input.deviceOrientation != DeviceOrientation.Unknown)
 			{

@@ -87,9 +87,9 @@ public class Picker : MonoBehaviour {
 			Debug.Log("Error:  Already an instance of a manager.  Should only be one", this);
 		}
 		instance = this;
-		DzbanekSave DUMMY = new DzbanekSave ();
+		DzbanekSave dummy_save = new DzbanekSave ();
 		RR = new Vector3[10];
-		SaveGame.SetObject ("DUMMYDzban", DUMMY);
+		SaveGame.SetObject ("DUMMYDzban", dummy_save);
 	}
 
 	// Use this for initialization
@@ -279,7 +279,7 @@ public class Picker : MonoBehaviour {
 
 		if (Input2.GetMouseButtonUp(0)) {
 			// The -10000 sentinel makes the first frame of the next drag count as an outward move,
-			// because ddd is then about d+10000.
+			// because pick_distance_change is then about d+10000.
 			prev_pick_distance = -10000;
 		}
 
@@ -356,14 +356,14 @@ public class Picker : MonoBehaviour {
 				float max_pick_distance = Mathf.Lerp(1.35f,2.35f, l);
 				
 				if (prev_pick_distance < max_pick_distance) {	
-					float ddd = (d - prev_pick_distance)*1;
-					if (Mathf.Abs(ddd) > 0.01f) {
+					float pick_distance_change = d - prev_pick_distance;
+					if (Mathf.Abs(pick_distance_change) > 0.01f) {
 						// Widening or narrowing runs at 0.6 per second, with up to ±0.006 jitter
 						// per axis so the clay looks uneven.
 						float s = 0.6f*Time.deltaTime;
 						
 						float smudge = 0.012f;
-						if (ddd > 0) {
+						if (pick_distance_change > 0) {
 							scale.x += s + (UnityEngine.Random.value-0.5f)*smudge;
 							scale.z += s + (UnityEngine.Random.value-0.5f)*smudge;
 						} else {
@@ -627,7 +627,7 @@ public class Picker : MonoBehaviour {
 					if (grab_point.y < (PunktyKontrolne [PunktyKontrolne.Length - 1]).transform.position.y)
 					if (malowanie_mode == MalowanieMode.Wzorki) {
 						int pos_y = (int)(((PunktyKontrolne [PunktyKontrolne.Length - 1]).transform.position.y - grab_point.y + 0.3f) / 6.0f * 32.0f * 1.02f);
-						pos_y -= (int)wybrany_material.Height;
+						pos_y -= wybrany_material.Height;
 						pos_y -= 2;
 
 						// History is recorded only if the marker actually drew a row, so a release
@@ -693,10 +693,10 @@ public class Picker : MonoBehaviour {
 	public bool isWholeBlack() {
 		// Counts paint rows over the pot's height, with two rows per stripe row, and checks that
 		// many pixels from the end of the pixel array.
-		int zakresDoLosowania = (int)(((PunktyKontrolne [PunktyKontrolne.Length - 1]).transform.position.y - PunktyKontrolne[0].transform.position.y) / 6.0f * 32.0f * 1.02f * 2);
+		int zakresDoSprawdzenia = (int)(((PunktyKontrolne [PunktyKontrolne.Length - 1]).transform.position.y - PunktyKontrolne[0].transform.position.y) / 6.0f * 32.0f * 1.02f * 2);
 
 		Color[] kolorkowe = TeksturaKolorow.GetPixels();
-		for (int i = kolorkowe.Length - zakresDoLosowania; i<kolorkowe.Length; i++) {
+		for (int i = kolorkowe.Length - zakresDoSprawdzenia; i<kolorkowe.Length; i++) {
 			// A pixel counts as black only if it is grey and its channels are at most 0.05.
 			if (kolorkowe[i].r != kolorkowe[i].g || kolorkowe[i].g != kolorkowe[i].b) {
 				return false;
@@ -782,8 +782,8 @@ public class Picker : MonoBehaviour {
 		// A brush height of 0 is drawn as one row. The alpha pulses between 0.5 and 1 with a
 		// period of 1 s.
 		if (height == 0) height = 1;
-		float mypo = 0.5f + Mathf.PingPong (Time.time, 0.5f);
-		Color kolorek = new Color(mypo, mypo, mypo, mypo);
+		float pulse = 0.5f + Mathf.PingPong (Time.time, 0.5f);
+		Color kolorek = new Color(pulse, pulse, pulse, pulse);
 
 		// Rows above 32 are cut off. If no row is drawn, podswietlonyPasek stays false.
 		int poss2 = Mathf.Clamp(pos_y + height, 0, 32);
@@ -817,7 +817,7 @@ public class Picker : MonoBehaviour {
 			if (pos_y >= 0 && pos_y <= 31) {
 				Stripes [pos_y].material.SetTexture("_MainTex", Znaczek);
 				Stripes [pos_y].material.SetTextureOffset("_MainTex", new Vector2(0, 1 - uvOffset));
-				Stripes [pos_y].material.SetTextureScale("_MainTex", new Vector2((float)(wybrany_material.TilingX), -uvHeight));
+				Stripes [pos_y].material.SetTextureScale("_MainTex", new Vector2(wybrany_material.TilingX, -uvHeight));
 			}
 			pos_y++;
 			uvOffset += uvHeight;
@@ -832,12 +832,12 @@ public class Picker : MonoBehaviour {
 		float uvOffset = 0;
 		float uvHeight = 1.0f/wybrany_material.Height;
 
-		uvOffset += uvHeight*(float)pasek_y;
+		uvOffset += uvHeight*pasek_y;
 
 		if (pos_y >= 0 && pos_y <= 31) {
 			Stripes [pos_y].material.SetTexture("_MainTex", Znaczek);
 			Stripes [pos_y].material.SetTextureOffset("_MainTex", new Vector2(0, 1 - uvOffset));
-			Stripes [pos_y].material.SetTextureScale("_MainTex", new Vector2((float)(wybrany_material.TilingX), -uvHeight));
+			Stripes [pos_y].material.SetTextureScale("_MainTex", new Vector2(wybrany_material.TilingX, -uvHeight));
 		}
 	}
 

@@ -75,14 +75,14 @@ public class Platform : MonoBehaviour
 		aspect=(double)Screen.height/(double)Screen.width;
 		
 		pickedAspect=System.Math.Round(aspect,2);
-		double rest=pickedAspect;
+		double rounded=pickedAspect;
 		
 		// The list must stay sorted ascending for the nearest-value search below.
 		double[] list=new double[]{0.56,0.5875,0.62,0.67,0.75,   1.33, 1.50, 1.60, 1.67, 1.71, 1.78};
 		
 		for(int i=0;i<list.Length;i++)
 		{
-			if(rest>list[i])
+			if(rounded>list[i])
 			{
 				pickedAspect=list[i];
 			}
@@ -90,7 +90,7 @@ public class Platform : MonoBehaviour
 			{
 				// Picks whichever neighbour is nearer; ties keep the lower one. 1.55 becomes 1.50,
 				// 1.56 becomes 1.60. Below 0.56 it is 0.56, above 1.78 it stays 1.78.
-				if(i==0 || list[i]-rest<rest-pickedAspect)
+				if(i==0 || list[i]-rounded<rounded-pickedAspect)
 				{
 					pickedAspect=list[i];
 				}

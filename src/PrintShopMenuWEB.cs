@@ -367,8 +367,7 @@ public class PrintShopMenuWEB : MonoBehaviour
 	
 	void SetPrice(string price, string currency)
 	{
-		string str = price + " <size=44>" + currency + "</size>";
-		PriceText.text = str;				
+		PriceText.text = price + " <size=44>" + currency + "</size>";				
 	}
 	
 	void StartUpload()
@@ -384,11 +383,11 @@ public class PrintShopMenuWEB : MonoBehaviour
 	
 	void OnGUI()
 	{
-		int height = 10;
+		int y = 10;
 		for (int i = 0; i != log.Count; i++)
 		{
-			GUI.Label(new Rect(10,height,300,70), log[i]);
-			height += 80;
+			GUI.Label(new Rect(10,y,300,70), log[i]);
+			y += 80;
 		}
 	}
 	

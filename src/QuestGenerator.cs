@@ -9,7 +9,7 @@ public class QuestGenerator : MonoBehaviour
 {
 		public GUISkin skin;
 
-		Rect widow;
+		Rect window;
 		int edited_day;
 		Texture2D preview;
 		LanguageID lang_id;
@@ -37,9 +37,9 @@ public class QuestGenerator : MonoBehaviour
 		void Start ()
 		{
 				//Init Rect
-				widow = new Rect (0, 0, Screen.width, Screen.height);
-				widow.width = 1000;
-				widow.center = new Vector2 (Screen.width * 0.5f, Screen.height * 0.5f);
+				window = new Rect (0, 0, Screen.width, Screen.height);
+				window.width = 1000;
+				window.center = new Vector2 (Screen.width * 0.5f, Screen.height * 0.5f);
 		
 				//Edited Day
 				edited_day = PlayerPrefs.GetInt ("EditedDay", 1);
@@ -114,14 +114,14 @@ public class QuestGenerator : MonoBehaviour
 				}
 
 				GUI.skin = skin;
-				GUILayout.BeginArea (widow);
+				GUILayout.BeginArea (window);
 				GUILayout.BeginVertical ();
 				GUILayout.Label ("POTTERY QUEST GENERATOR");
 				GUILayout.Space (40);
 				GUILayout.BeginHorizontal ();
 				// The shown date is day 1 mapped to one day after the base date, so day 1 displays
 				// as the 31st.
-				DateTime date = new DateTime (2013, 1, 30).AddDays ((int)EditedDay);
+				DateTime date = new DateTime (2013, 1, 30).AddDays (EditedDay);
 				GUILayout.Label ("Edytowany Dzien [" + EditedDay.ToString () + "] " + date.ToShortDateString ());
 		
 				if (GUILayout.Button (" - ")) {

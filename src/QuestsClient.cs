@@ -142,32 +142,32 @@ public class QuestsClient : MonoBehaviour {
 
 	public bool isQuestAccepted()
 	{
-		bool A = true;
+		bool accepted = true;
 		if(System.String.IsNullOrEmpty(SaveGame.QuestActivePot)) 
 		{
-			A = false;
+			accepted = false;
 		}
 		if(File.Exists(QuestActiveImagePath())==false) 
 		{
-			A = false;
+			accepted = false;
 		}
-		return A;
+		return accepted;
 	}
 	
 	public bool isQuestCached()
 	{
-		bool A = true;
+		bool cached = true;
 		if(System.String.IsNullOrEmpty(SaveGame.QuestCachedPot)) 
 		{
-			A = false;
+			cached = false;
 		}
 		if(File.Exists(QuestCacheImagePath())==false) 
 		{
-			A = false;
+			cached = false;
 		}
 		
 		
-		return A;
+		return cached;
 	}
 
 

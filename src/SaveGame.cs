@@ -124,11 +124,11 @@ public class SaveGame : MonoBehaviour {
 	/// Ids of the pots kept in the collection, oldest first (a deleted pot leaves a gap).
 	/// </summary>
 	static List<int> ZapisaneID() {
-		List<int> id = new List<int>();
+		List<int> ids = new List<int>();
 		for (int i=0; i<getSaveID(); i++) {
-			if (PlayerPrefs.HasKey("Dzban"+i)) id.Add(i);
+			if (PlayerPrefs.HasKey("Dzban"+i)) ids.Add(i);
 		}
-		return id;
+		return ids;
 	}
 
 	public int getSavedDzbaneksNo() {
@@ -136,8 +136,8 @@ public class SaveGame : MonoBehaviour {
 	}
 
 	public int getLastCollectionID() {
-		List<int> id = ZapisaneID();
-		return id.Count == 0 ? -1 : id[id.Count-1];
+		List<int> ids = ZapisaneID();
+		return ids.Count == 0 ? -1 : ids[ids.Count-1];
 	}
 
 	public void DeleteDzbanek(int id) {

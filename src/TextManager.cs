@@ -202,9 +202,9 @@ public class TextManager : MonoBehaviour
 			// are.
 			if (buttonsPics[0] == null) // flag buttons are referenced?
 			{
-				GameObject a = GameObject.Find("MainFlag");
-				if (a)
-					buttonsPics[0] = a.GetComponent( typeof (Flag) ) as Flag;
+				GameObject mainFlag = GameObject.Find("MainFlag");
+				if (mainFlag)
+					buttonsPics[0] = mainFlag.GetComponent( typeof (Flag) ) as Flag;
 
 				TextSettings.textManager = this;
 				

@@ -46,10 +46,10 @@ public class TextSettings : MonoBehaviour {
 		if (mSetColor)
 			renderer.material.color = mColor;
 		
-		Vector3 a = SetTextScale();
+		Vector3 scale = SetTextScale();
 		// Writes only on change so the transform is not dirtied every frame.
-		if (a != transform.localScale)
-			transform.localScale = a;
+		if (scale != transform.localScale)
+			transform.localScale = scale;
 	}
 	
 	/// <summary>

@@ -26,7 +26,7 @@ public class ViewerLoader : MonoBehaviour {
 	public Renderer[] Stripes;
 	
 	//URL
-	private string pot_name = "http://www.ceramics.example/public/pots/111/9343.xml";
+	private string pot_url = "http://www.ceramics.example/public/pots/111/9343.xml";
 	
     private bool first_frame = true;
 	private int frames_to_freeze;
@@ -44,13 +44,13 @@ public class ViewerLoader : MonoBehaviour {
 	
 	private void LoadPot(string path)
 	{
-		pot_name = "http://www.ceramics.example/public/pots/"+path+".xml";
+		pot_url = "http://www.ceramics.example/public/pots/"+path+".xml";
 		StartCoroutine(GetWWW());
 	}
 	
     IEnumerator GetWWW()
     {
-        WWW w = new WWW(pot_name);
+        WWW w = new WWW(pot_url);
         // The download text is kept in PlayerPrefs under "datasy" before Load parses it.
         yield return w;
         data = w.text;
@@ -269,9 +269,9 @@ public class ViewerLoader : MonoBehaviour {
 	private void FillTexture(Texture2D tex, Color col)
 	{
 		Color[] tablica_zagarniete = new Color[tex.width];
-		for(int icoiles=0;icoiles!=tex.width;icoiles++)
+		for(int x=0;x!=tex.width;x++)
 		{
-			tablica_zagarniete[icoiles] = col;
+			tablica_zagarniete[x] = col;
 		}
 		
 		for(int i=0;i!=tex.height;i++)

@@ -15,7 +15,7 @@ public class ViewerLoaderWWW : MonoBehaviour
 	public string data;
 
 	public Materialy[] PrintMaterials;
-	private string pot_name = "http://www.clay-studio.example/public/pots/24862/331219.xml";
+	private string pot_url = "http://www.clay-studio.example/public/pots/24862/331219.xml";
 
 	public MeshRenderer MeshZFreezowany;
 
@@ -76,13 +76,13 @@ public class ViewerLoaderWWW : MonoBehaviour
 	{
 		// path is inserted into the URL as given, so it carries the id pair and no extension, e.g.
 		// "21519/337036".
-		pot_name = "http://www.clay-studio.example/public/pots/" + path + ".xml";
+		pot_url = "http://www.clay-studio.example/public/pots/" + path + ".xml";
 		StartCoroutine(GetWWW());
 	}
 
 	IEnumerator GetWWW()
 	{
-		WWW w = new WWW(pot_name);
+		WWW w = new WWW(pot_url);
 		// data is read only after the download finishes; an error leaves w.text unusable and Load
 		// then fails to parse it.
 		yield return w;
@@ -132,11 +132,11 @@ public class ViewerLoaderWWW : MonoBehaviour
 			print(save.ornament_id);
 			
 			// Ornament ids start at 1000, so id 1003 selects PrintMaterials[3].
-			Materialy tmp = PrintMaterials[save.ornament_id - 1000];
-			if (tmp != null)
+			Materialy print_material = PrintMaterials[save.ornament_id - 1000];
+			if (print_material != null)
 			{
 
-				Materialy_Ornament mat_ornament = (Materialy_Ornament)tmp.gameObject.GetComponent(typeof(Materialy_Ornament));
+				Materialy_Ornament mat_ornament = (Materialy_Ornament)print_material.gameObject.GetComponent(typeof(Materialy_Ornament));
 				
 				
 				MeshFilterDzbanka.sharedMesh = mat_ornament.Mesh; 
@@ -287,7 +287,7 @@ public class ViewerLoaderWWW : MonoBehaviour
             }
             else
             {
-                    Materialy_Ornament dd = (Materialy_Ornament)nowy_znaczek.gameObject.GetComponent(typeof(Materialy_Ornament));
+                    Materialy_Ornament ornament = (Materialy_Ornament)nowy_znaczek.gameObject.GetComponent(typeof(Materialy_Ornament));
 					
 					save.ornament_id = nowy_znaczek.id;
             }

@@ -6,7 +6,7 @@ using UnityEngine;
 public class WlatujacyButton : MonoBehaviour {
 	
 	private Camera GUICamera;
-	private Vector3 orginal_photo_pos;
+	private Vector3 orginal_pos;
 	
 	public float DlugoscWylotu;
 	
@@ -36,7 +36,7 @@ public class WlatujacyButton : MonoBehaviour {
 	
 	void RefreshAspectRatio()
 	{
-		orginal_photo_pos = transform.localPosition;
+		orginal_pos = transform.localPosition;
 	}
 	
 	
@@ -59,9 +59,9 @@ public class WlatujacyButton : MonoBehaviour {
 	
 	public void resetSliderPos()
 	{
-		orginal_photo_pos = ip.getLocalPos();
+		orginal_pos = ip.getLocalPos();
 		
-		transform.localPosition = orginal_photo_pos;
+		transform.localPosition = orginal_pos;
 		
 		slide_x = 0.0f;
 		slide_target =  0.0f;
