@@ -145,7 +145,7 @@ public class Inventory : MonoBehaviour {
 		if(ShopSelektorItemsow)
 		{
 			ShopSelektorItemsow.ClearSelector();
-			// Zero stands for nothing chosen and is turned into category 18 before the cast.
+			// Zero stands for nothing chosen and is turned into the All category before the cast.
 			if(SaveGame.SelectedBrushCategory==0){SaveGame.SelectedBrushCategory= (int)ShopCategory.All;}
 			
 			
